@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using ZedGraph;  // Need to add DLL reference on your project.
 using Infragistics.Win;
-using Infragistics.Win.UltraWinGauge;
 using System.IO.Ports;
 using OpenTK;
 
@@ -144,8 +143,8 @@ using OpenTK;
 
 			// Subscribers run before the copy and before NumFrames2 is incremented, so they see
 			// this frame's data and the index it was plotted at.
-			if (AlgoritmoIMU2 != null)
-				AlgoritmoIMU2(this, e);
+			if (frameReceivedAlgoritmoIMU2Handler != null)
+				frameReceivedAlgoritmoIMU2Handler(this, e);
 
             Vector3 pos = new Vector3();
 
@@ -300,8 +299,8 @@ using OpenTK;
 			float[] DatosAux = new float[19];
             float[] vector = new float[3];
 
-			if (AlgoritmoIMU3 != null)
-				AlgoritmoIMU3(this, e);
+			if (frameReceivedAlgoritmoIMU3Handler != null)
+				frameReceivedAlgoritmoIMU3Handler(this, e);
 
             Vector3 pos = new Vector3();
 
@@ -446,8 +445,8 @@ using OpenTK;
 			float[] DatosAux = new float[19];
             float[] vector = new float[3];
 
-			if (AlgoritmoIMU4 != null)
-				AlgoritmoIMU4(this, e);
+			if (frameReceivedAlgoritmoIMU4Handler != null)
+				frameReceivedAlgoritmoIMU4Handler(this, e);
 
             Vector3 pos = new Vector3();
 
@@ -648,8 +647,8 @@ using OpenTK;
             float[] Rxx = { 0, 0, 0, 0, 0, 0, 0, 0, 0 };
 
             // Capturing frame 
-            if (CuaternioIMU1 != null)
-                CuaternioIMU1(this, e);
+            if (frameReceivedCuaternioIMU1Handler != null)
+                frameReceivedCuaternioIMU1Handler(this, e);
 
             //aux
 
@@ -818,8 +817,8 @@ using OpenTK;
             double[] xx = { 0, 0, 0, 0, 0, 0, 0, 0, 0 };
             float[] Rxx = { 0, 0, 0, 0, 0, 0, 0, 0, 0 };
 
-            if (CuaternioIMU2 != null)
-                CuaternioIMU2(this, e);
+            if (frameReceivedCuaternioIMU2Handler != null)
+                frameReceivedCuaternioIMU2Handler(this, e);
 
 
             //aux

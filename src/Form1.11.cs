@@ -21,11 +21,11 @@ namespace EntornoDesarrolloAlgoritmo
             float[] rotacion_normalizada = new float[9];
 
             //--Si el handler tiene algo añadido FrameReceived se llama el handler[delegate] con los parámetros (sender, args) para comunicar que hay datos
-            if (FrameReceivedCuaternioIMU3 != null)
+            if (frameReceivedCuaternioIMU3Handler != null)
             {
                 // Subscribers run before the frame is copied and counted. They see the new values
                 // in datosFrameCuaternio3 while NumFrames3 still holds the previous count.
-                FrameReceivedCuaternioIMU3(this, e);
+                frameReceivedCuaternioIMU3Handler(this, e);
             }
 
             //-
@@ -122,7 +122,7 @@ namespace EntornoDesarrolloAlgoritmo
             {
                 // This waits on the serial port's event thread until a whole packet is buffered.
                 // The loop has no timeout and exits only once enough bytes have arrived.
-                const int valueToRead = packet_lenghtCuaternio;
+                int valueToRead = packet_lenghtCuaternio;
 
                 //-------------------------//
                 while (_serialPort4.BytesToRead < valueToRead)
@@ -212,11 +212,11 @@ namespace EntornoDesarrolloAlgoritmo
             float[] rotacion_normalizada = new float[9];
 
             //--Si el handler tiene algo añadido FrameReceived se llama el handler[delegate] con los parámetros (sender, args) para comunicar que hay datos
-            if (FrameReceivedCuaternioIMU4 != null)
+            if (frameReceivedCuaternioIMU4Handler != null)
             {
                 // Subscribers run before the copy and the count, so they see NumFrames4 still at
                 // the previous value.
-                FrameReceivedCuaternioIMU4(this, e);
+                frameReceivedCuaternioIMU4Handler(this, e);
             }
 
             //-
@@ -372,7 +372,7 @@ namespace EntornoDesarrolloAlgoritmo
                 iniciales = false;
                 // The extended packet holds 14 floats of 4 bytes each, so packet_lenghtCuaternioF
                 // and the buffer need at least 56 bytes; offset 52 is the last one read.
-                const int valueToRead = packet_lenghtCuaternioF;
+                int valueToRead = packet_lenghtCuaternioF;
 
                 //-------------------------//
                 while (_serialPort.BytesToRead < valueToRead)
@@ -481,11 +481,11 @@ namespace EntornoDesarrolloAlgoritmo
             float[] rotacion_normalizada = new float[9];
 
             //--Si el handler tiene algo añadido FrameReceived se llama el handler[delegate] con los parámetros (sender, args) para comunicar que hay datos
-            if (FrameReceivedCuaternioFIMU1 != null)
+            if (frameReceivedCuaternioFIMU1Handler != null)
             {
                 // Subscribers see the new values before NumFrames is raised and before the
                 // elapsed-time counters change.
-                FrameReceivedCuaternioFIMU1(this, e);
+                frameReceivedCuaternioFIMU1Handler(this, e);
             }
 
             //-
@@ -593,7 +593,7 @@ namespace EntornoDesarrolloAlgoritmo
             try
             {
                 // The extended packet needs at least 56 bytes, and the wait has no timeout.
-                const int valueToRead = packet_lenghtCuaternioF;
+                int valueToRead = packet_lenghtCuaternioF;
 
                 //-------------------------//
                 while (_serialPort2.BytesToRead < valueToRead)
@@ -687,10 +687,10 @@ namespace EntornoDesarrolloAlgoritmo
             float[] rotacion_normalizada = new float[9];
 
             //--Si el handler tiene algo añadido FrameReceived se llama el handler[delegate] con los parámetros (sender, args) para comunicar que hay datos
-            if (FrameReceivedCuaternioFIMU2 != null)
+            if (frameReceivedCuaternioFIMU2Handler != null)
             {
                 // Subscribers see the new values while NumFrames2 still holds the previous count.
-                FrameReceivedCuaternioFIMU2(this, e);
+                frameReceivedCuaternioFIMU2Handler(this, e);
             }
 
             //-
@@ -767,7 +767,7 @@ namespace EntornoDesarrolloAlgoritmo
             try
             {
                 // The extended packet needs at least 56 bytes, and the wait has no timeout.
-                const int valueToRead = packet_lenghtCuaternioF;
+                int valueToRead = packet_lenghtCuaternioF;
 
                 //-------------------------//
                 while (_serialPort3.BytesToRead < valueToRead)
@@ -860,10 +860,10 @@ namespace EntornoDesarrolloAlgoritmo
             float[] rotacion_normalizada = new float[9];
 
             //--Si el handler tiene algo añadido FrameReceived se llama el handler[delegate] con los parámetros (sender, args) para comunicar que hay datos
-            if (FrameReceivedCuaternioFIMU3 != null)
+            if (frameReceivedCuaternioFIMU3Handler != null)
             {
                 // Subscribers see the new values while NumFrames3 still holds the previous count.
-                FrameReceivedCuaternioFIMU3(this, e);
+                frameReceivedCuaternioFIMU3Handler(this, e);
             }
 
             //-
@@ -940,7 +940,7 @@ namespace EntornoDesarrolloAlgoritmo
             try
             {
                 // The extended packet needs at least 56 bytes, and the wait has no timeout.
-                const int valueToRead = packet_lenghtCuaternioF;
+                int valueToRead = packet_lenghtCuaternioF;
 
                 //-------------------------//
                 while (_serialPort4.BytesToRead < valueToRead)

@@ -30,8 +30,8 @@ namespace EntornoDesarrolloAlgoritmo {
 
 
 			// Subscribers are notified before the frame is copied, counted or stored.
-			if (am != null)
-				am(this, e);
+			if (frameReceivedCuaternioFIMU4Handler != null)
+				frameReceivedCuaternioFIMU4Handler(this, e);
 			for (int i = 0; i < 14; i++) {
 				aux[i] = datosFrameCuaternioF4[i];
 				auxdatosFrameCuaternioF4[i] = datosFrameCuaternioF4[i];

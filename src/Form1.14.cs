@@ -13,61 +13,10 @@ namespace EntornoDesarrolloAlgoritmo
 	/// Main window. It holds up to four sensor ports, the axis tree, and the buttons that open the
 	/// gauge, cube, filter and calibration windows.
 	/// </summary>
-	public class Form1 : System.Windows.Forms.Form
+	public partial class Form1 : System.Windows.Forms.Form
     {
         #region Attributes
         private EventHandler t;
-        private CONNECT_RESULT Connect_Result;
-        private TreeNode TechIMU4;
-        private TreeNode TechIMU3;
-        private TreeNode TechIMU2;
-        private TreeNode TechIMU1;
-        private Boolean Cubo3Dabierto;
-        private Cube3D c;
-        private TechIMU1_Gauge g;
-        private TechIMU1_Gauge g2;
-        private TechIMU1_Gauge g3;
-        private TechIMU1_Gauge g4;
-        private TechIMU1_GaugeCua gCUA;
-        private TechIMU1_GaugeCua gCUA2;
-        private TechIMU1_GaugeCua gCUA3;
-        private TechIMU1_GaugeCua gCUA4;
-        private bool TechIMU1GaugeAbierto;
-        private bool TechIMU1GaugeAbierto2;
-        private bool TechIMU1GaugeAbierto3;
-        private bool TechIMU1GaugeAbierto4;
-        private bool TechIMU1GaugeAbiertoCUA;
-        private bool TechIMU1GaugeAbiertoCUA2;
-        private bool TechIMU1GaugeAbiertoCUA3;
-        private bool TechIMU1GaugeAbiertoCUA4;
-        private string serial1;
-        private string serial2;
-        private string serial3;
-        private string serial4;
-        private TreeView arbolEjes;
-        private OpenFileDialog openFileDialog_F;
-        private System.Windows.Forms.HelpProvider helpProvider1;
-        #endregion            
-        #region Definicion_de_serialports
-        public SerialPort _serialPort;
-        public SerialPort _serialPort2;
-        public SerialPort _serialPort3;
-        public SerialPort _serialPort4;
-        #endregion
-        #region toggle_switch
-        /// <summary>
-        /// Display mode. Values below 4, equal to 4 and above 4 select different tree layouts and
-        /// gauge types.
-        /// </summary>
-        private int option;
-        /// <summary>
-        /// Number of sensors in use, 1 to 4. serial1 to serialN and TechIMU1 to TechIMUN are
-        /// expected to be set for that many.
-        /// </summary>
-        private int imus;
-        #endregion
-        #region Euler
-        private ArrayList MyVertices1;
         #endregion
         #region Arbol_events
         /// <summary>
@@ -293,7 +242,7 @@ namespace EntornoDesarrolloAlgoritmo
             int k = 0;
 
             // The file is only opened and sent when the connection result is SUCCESS.
-            if (Connect_Result == CONNECT_RESULT.SUCCESS)
+            if (Connect_Result == CONNECT_RESULT.ConnectOK)
             {
                 if (openFileDialog_F.ShowDialog() == DialogResult.OK)
                 {

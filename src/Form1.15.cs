@@ -4,7 +4,6 @@ using System.Threading; // Hilos
 
 using System.Timers;
 
-using System.Windows.Threading;
 
 
 
@@ -22,7 +21,6 @@ using OpenTK; // register a new namespace
 using Microsoft.Win32;
 
 
-using Infragistics.Win.UltraWinGauge; // //Libreria de grafico de cuadrante
 using Infragistics.Win; // Libreria de programación específica del entorno Windows
 
 namespace EntornoDesarrolloAlgoritmo

@@ -5,7 +5,6 @@ using System.Threading;
 using System.IO.Ports;
 using ZedGraph;
 using Infragistics.Win;
-using Infragistics.Win.UltraWinGauge;
 using OpenTK;
 using System.Linq;
 using MatrixLibrary;

@@ -1,16 +1,12 @@
 namespace EntornoDesarrolloAlgoritmo
 {
     using Infragistics.Win;
-    using Infragistics.Win.UltraWinGauge;
     using System;
     using System.Drawing.Printing;
     using System.IO.Ports;
     using System.Resources;
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
-    using Utilities.Algebra;
-    using Utilities.Geometry;
-    using Utilities.Utils;
     using ZedGraph;
 
     public partial class Form1 : Form

@@ -1,8 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
-using EntornoDesarrolloAlgoritmo.More_Code;
 using OpenTK;
-using EntornoDesarrolloAlgoritmo.MatrixOperation;
 using OpenTK.Graphics.OpenGL;
 using ZedGraph;
 using OpenTK.Graphics;
@@ -12,94 +10,6 @@ namespace EntornoDesarrolloAlgoritmo
 {
     public partial class Form1 : Form
     {
-        #region Curves
-
-        private LineItem MyLineCurveAccX;
-        private LineItem MyLineCurveAccY;
-        private LineItem MyLineCurveAccZ;
-        private LineItem MyLineCurveGyrX;
-        private LineItem MyLineCurveGyrY;
-        private LineItem MyLineCurveGyrZ;
-        private LineItem MyLineCurveMagX;
-        private LineItem MyLineCurveMagY;
-        private LineItem MyLineCurveMagZ;
-        /// <summary>
-        /// The quaternion set 1 curve fields have no digit suffix, but they pair with the lists
-        /// ending in 1 (MyListCuaW1 and so on).
-        /// </summary>
-        private LineItem MyLineCurveCuaW;
-        private LineItem MyLineCurveCuaX;
-        private LineItem MyLineCurveCuaY;
-        private LineItem MyLineCurveCuaZ;
-        private LineItem MyLineCurveCuaW2;
-        private LineItem MyLineCurveCuaX2;
-        private LineItem MyLineCurveCuaY2;
-        private LineItem MyLineCurveCuaZ2;
-        private LineItem MyLineCurveCuaW3;
-        private LineItem MyLineCurveCuaX3;
-        private LineItem MyLineCurveCuaY3;
-        private LineItem MyLineCurveCuaZ3;
-        private LineItem MyLineCurveCuaW4;
-        private LineItem MyLineCurveCuaX4;
-        private LineItem MyLineCurveCuaY4;
-        private LineItem MyLineCurveCuaZ4;
-
-        #endregion
-
-        #region Panes
-
-        private GraphPane MyPaneAcc;
-        private GraphPane MyPaneGyr;
-        private GraphPane MyPaneMag;
-
-        #endregion
-
-        #region ZeD
-        private ZedGraphControl zedGraphControl_Acc;
-        private ZedGraphControl zedGraphControl_Gyr;
-        private ZedGraphControl zedGraphControl_Mag;
-        #endregion
-
-        #region Infra
-        private Infragistics.Win.Misc.UltraTile ultraTile1;
-        private Infragistics.Win.Misc.UltraTile ultraTile3;
-        private Infragistics.Win.Misc.UltraTile ultraTile4;
-        #endregion
-
-        #region Lists	
-
-        /// <summary>
-        /// Each list feeds exactly one curve. The fields are read when the curves are built, so
-        /// they must be assigned before any CrearGraficos method runs. Otherwise AddCurve is given
-        /// null instead of a list.
-        /// </summary>
-        private RollingPointPairList MyListAccX;
-        private RollingPointPairList MyListAccY;
-        private RollingPointPairList MyListAccZ;
-        private RollingPointPairList MyListGyrX;
-        private RollingPointPairList MyListGyrY;
-        private RollingPointPairList MyListGyrZ;
-        private RollingPointPairList MyListMagX;
-        private RollingPointPairList MyListMagY;
-        private RollingPointPairList MyListMagZ;
-        private RollingPointPairList MyListCuaW1;
-        private RollingPointPairList MyListCuaX1;
-        private RollingPointPairList MyListCuaY1;
-        private RollingPointPairList MyListCuaZ1;
-        private RollingPointPairList MyListCuaW2;
-        private RollingPointPairList MyListCuaX2;
-        private RollingPointPairList MyListCuaY2;
-        private RollingPointPairList MyListCuaZ2;
-        private RollingPointPairList MyListCuaW3;
-        private RollingPointPairList MyListCuaX3;
-        private RollingPointPairList MyListCuaY3;
-        private RollingPointPairList MyListCuaZ3;
-        private RollingPointPairList MyListCuaW4;
-        private RollingPointPairList MyListCuaX4;
-        private RollingPointPairList MyListCuaY4;
-        private RollingPointPairList MyListCuaZ4;
-        #endregion
-
         #region CreateGraph
 
         /// <summary>

@@ -589,9 +589,9 @@ namespace EntornoDesarrolloAlgoritmo
             // advanced.
             UInt16[] frameData = new UInt16[10];
             //si el frameReceived es diferente de null que actualice y suba el evento 
-            if (FrameReceived != null)
+            if (frameReceivedDigitalIMU1Handler != null)
             {
-                FrameReceived(this, e);
+                frameReceivedDigitalIMU1Handler(this, e);
             }
             // A fresh array is used per frame so each MyFrame entry keeps its own values.
             // datosFrameDigital is overwritten by the next packet.
@@ -694,9 +694,9 @@ namespace EntornoDesarrolloAlgoritmo
             // Same as OnFrameReceivedDigitalIMU1 for unit 2, but the elapsed-time counters are not
             // touched here; they follow IMU_1 only.
             UInt16[] frameData = new UInt16[10];
-            if (FrameReceived2 != null)
+            if (frameReceivedDigitalIMU2Handler != null)
             {
-                FrameReceived2(this, e);
+                frameReceivedDigitalIMU2Handler(this, e);
             }
             for (int i = 0; i < 10; i++)
             {
@@ -788,9 +788,9 @@ namespace EntornoDesarrolloAlgoritmo
             // Same as OnFrameReceivedDigitalIMU1 for unit 3, without advancing the elapsed-time
             // counters.
             UInt16[] frameData = new UInt16[10];
-            if (FrameReceived3 != null)
+            if (frameReceivedDigitalIMU3Handler != null)
             {
-                FrameReceived3(this, e);
+                frameReceivedDigitalIMU3Handler(this, e);
             }
             for (int i = 0; i < 10; i++)
             {
@@ -883,9 +883,9 @@ namespace EntornoDesarrolloAlgoritmo
             // Same as OnFrameReceivedDigitalIMU1 for unit 4, without advancing the elapsed-time
             // counters.
             UInt16[] frameData = new UInt16[10];
-            if (FrameReceived4 != null)
+            if (frameReceivedDigitalIMU4Handler != null)
             {
-                FrameReceived4(this, e);
+                frameReceivedDigitalIMU4Handler(this, e);
             }
             for (int i = 0; i < 10; i++)
             {
@@ -949,6 +949,356 @@ namespace EntornoDesarrolloAlgoritmo
             {
                 return FUNCTION_RESULT.FunctionAbort;
             }
+        }
+
+        // CAPTURE PHYSICAL DATA IMU ---------------------------------------------
+
+        // IMU_1:
+        private void captureDataFisicosIMU1(object sender, SerialDataReceivedEventArgs e)
+        {
+            // Same parser as captureDataDigitalIMU1 for the 'P' frame: ten floats, 4 bytes each.
+            try
+            {
+                do { } while (_serialPort.BytesToRead < packet_lenghtFisicos) ;
+                medidasFrameFisicos.Initialize();
+                _serialPort.Read(medidasFrameFisicos, 0, packet_lenghtFisicos);
+
+                datosFrameFisicos[0] = System.BitConverter.ToSingle(medidasFrameFisicos, 0); //ACCELEROMETER CHANNEL X
+                MyListAccX.Add(NumFrames, datosFrameFisicos[0]);
+
+                datosFrameFisicos[1] = System.BitConverter.ToSingle(medidasFrameFisicos, 4); //ACCELEROMETER CHANNEL Y
+                MyListAccY.Add(NumFrames, datosFrameFisicos[1]);
+
+                datosFrameFisicos[2] = System.BitConverter.ToSingle(medidasFrameFisicos, 8); //ACCELEROMETER CHANNEL Z
+                MyListAccZ.Add(NumFrames, datosFrameFisicos[2]);
+
+                datosFrameFisicos[3] = System.BitConverter.ToSingle(medidasFrameFisicos, 12); //GYROSCOPE CHANNEL X
+                MyListGyrX.Add(NumFrames, datosFrameFisicos[3]);
+
+                datosFrameFisicos[4] = System.BitConverter.ToSingle(medidasFrameFisicos, 16); //GYROSCOPE CHANNEL Y
+                MyListGyrY.Add(NumFrames, datosFrameFisicos[4]);
+
+                datosFrameFisicos[5] = System.BitConverter.ToSingle(medidasFrameFisicos, 20); //GYROSCOPE CHANNEL Z
+                MyListGyrZ.Add(NumFrames, datosFrameFisicos[5]);
+
+                datosFrameFisicos[6] = System.BitConverter.ToSingle(medidasFrameFisicos, 24); //MAGNETOMETER CHANNEL X
+                MyListMagX.Add(NumFrames, datosFrameFisicos[6]);
+
+                datosFrameFisicos[7] = System.BitConverter.ToSingle(medidasFrameFisicos, 28); //MAGNETOMETER CHANNEL Y
+                MyListMagY.Add(NumFrames, datosFrameFisicos[7]);
+
+                datosFrameFisicos[8] = System.BitConverter.ToSingle(medidasFrameFisicos, 32); //MAGNETOMETER CHANNEL Z
+                MyListMagZ.Add(NumFrames, datosFrameFisicos[8]);
+
+                datosFrameFisicos[9] = System.BitConverter.ToSingle(medidasFrameFisicos, 36); //TEMPERATURE
+                Temp = datosFrameFisicos[9];
+
+                OnFrameReceivedFisicosIMU1(EventArgs.Empty);
+            }
+            catch
+            {
+                MessageBox.Show("ERROR");
+                CaptureState = CAPTURE_STATE.Finished;
+
+                groupBox2.Enabled = true;
+                button_Stop.Enabled = false;
+                button_STARTNEW.Enabled = true;
+                button_Save.Enabled = true;
+                if (imus == 1)
+                {
+                    groupBox4.Enabled = true;
+                }
+                else
+                {
+                    groupBox4.Enabled = false;
+                }
+                button_STARTNEW.Focus();
+
+                zedGraphControl_Acc.Invalidate();
+                zedGraphControl_Acc.AxisChange();
+                zedGraphControl_Gyr.Invalidate();
+                zedGraphControl_Gyr.AxisChange();
+                zedGraphControl_Mag.Invalidate();
+                zedGraphControl_Mag.AxisChange();
+            }
+        }
+
+        protected virtual void OnFrameReceivedFisicosIMU1(EventArgs e)
+        {
+            float[] frameData = new float[10];
+            if (frameReceivedFisicosIMU1Handler != null)
+            {
+                frameReceivedFisicosIMU1Handler(this, e);
+            }
+            for (int i = 0; i < 10; i++)
+            {
+                frameData[i] = datosFrameFisicos[i];
+                auxdatosFrameFisicos[i] = datosFrameFisicos[i];
+            }
+
+            NumFrames++;
+            MyFrame.Add(frameData);
+            if ((NumFrames % numericUpDown_Frec.Value) == 0) SSAux++;
+            if (SSAux == 60) { SSAux = 0; MMAux++; }
+            if (MMAux == 60) { MMAux = 0; HHAux++; }
+        }
+
+        // IMU_2:
+        private void captureDataFisicosIMU2(object sender, SerialDataReceivedEventArgs e)
+        {
+            try
+            {
+                do { } while (_serialPort2.BytesToRead < packet_lenghtFisicos) ;
+                medidasFrameFisicos2.Initialize();
+                _serialPort2.Read(medidasFrameFisicos2, 0, packet_lenghtFisicos);
+
+                datosFrameFisicos2[0] = System.BitConverter.ToSingle(medidasFrameFisicos2, 0); //ACCELEROMETER CHANNEL X
+                MyListAccX2.Add(NumFrames2, datosFrameFisicos2[0]);
+
+                datosFrameFisicos2[1] = System.BitConverter.ToSingle(medidasFrameFisicos2, 4); //ACCELEROMETER CHANNEL Y
+                MyListAccY2.Add(NumFrames2, datosFrameFisicos2[1]);
+
+                datosFrameFisicos2[2] = System.BitConverter.ToSingle(medidasFrameFisicos2, 8); //ACCELEROMETER CHANNEL Z
+                MyListAccZ2.Add(NumFrames2, datosFrameFisicos2[2]);
+
+                datosFrameFisicos2[3] = System.BitConverter.ToSingle(medidasFrameFisicos2, 12); //GYROSCOPE CHANNEL X
+                MyListGyrX2.Add(NumFrames2, datosFrameFisicos2[3]);
+
+                datosFrameFisicos2[4] = System.BitConverter.ToSingle(medidasFrameFisicos2, 16); //GYROSCOPE CHANNEL Y
+                MyListGyrY2.Add(NumFrames2, datosFrameFisicos2[4]);
+
+                datosFrameFisicos2[5] = System.BitConverter.ToSingle(medidasFrameFisicos2, 20); //GYROSCOPE CHANNEL Z
+                MyListGyrZ2.Add(NumFrames2, datosFrameFisicos2[5]);
+
+                datosFrameFisicos2[6] = System.BitConverter.ToSingle(medidasFrameFisicos2, 24); //MAGNETOMETER CHANNEL X
+                MyListMagX2.Add(NumFrames2, datosFrameFisicos2[6]);
+
+                datosFrameFisicos2[7] = System.BitConverter.ToSingle(medidasFrameFisicos2, 28); //MAGNETOMETER CHANNEL Y
+                MyListMagY2.Add(NumFrames2, datosFrameFisicos2[7]);
+
+                datosFrameFisicos2[8] = System.BitConverter.ToSingle(medidasFrameFisicos2, 32); //MAGNETOMETER CHANNEL Z
+                MyListMagZ2.Add(NumFrames2, datosFrameFisicos2[8]);
+
+                datosFrameFisicos2[9] = System.BitConverter.ToSingle(medidasFrameFisicos2, 36); //TEMPERATURE
+                Temp2 = datosFrameFisicos2[9];
+
+                OnFrameReceivedFisicosIMU2(EventArgs.Empty);
+            }
+            catch
+            {
+                MessageBox.Show("ERROR");
+                CaptureState = CAPTURE_STATE.Finished;
+
+                groupBox2.Enabled = true;
+                button_Stop.Enabled = false;
+                button_STARTNEW.Enabled = true;
+                button_Save.Enabled = true;
+                if (imus == 1)
+                {
+                    groupBox4.Enabled = true;
+                }
+                else
+                {
+                    groupBox4.Enabled = false;
+                }
+                button_STARTNEW.Focus();
+
+                zedGraphControl_Acc.Invalidate();
+                zedGraphControl_Acc.AxisChange();
+                zedGraphControl_Gyr.Invalidate();
+                zedGraphControl_Gyr.AxisChange();
+                zedGraphControl_Mag.Invalidate();
+                zedGraphControl_Mag.AxisChange();
+            }
+        }
+
+        protected virtual void OnFrameReceivedFisicosIMU2(EventArgs e)
+        {
+            float[] frameData = new float[10];
+            if (frameReceivedFisicosIMU2Handler != null)
+            {
+                frameReceivedFisicosIMU2Handler(this, e);
+            }
+            for (int i = 0; i < 10; i++)
+            {
+                frameData[i] = datosFrameFisicos2[i];
+                auxdatosFrameFisicos2[i] = datosFrameFisicos2[i];
+            }
+
+            NumFrames2++;
+            MyFrame2.Add(frameData);
+        }
+
+        // IMU_3:
+        private void captureDataFisicosIMU3(object sender, SerialDataReceivedEventArgs e)
+        {
+            try
+            {
+                do { } while (_serialPort3.BytesToRead < packet_lenghtFisicos) ;
+                medidasFrameFisicos3.Initialize();
+                _serialPort3.Read(medidasFrameFisicos3, 0, packet_lenghtFisicos);
+
+                datosFrameFisicos3[0] = System.BitConverter.ToSingle(medidasFrameFisicos3, 0); //ACCELEROMETER CHANNEL X
+                MyListAccX3.Add(NumFrames3, datosFrameFisicos3[0]);
+
+                datosFrameFisicos3[1] = System.BitConverter.ToSingle(medidasFrameFisicos3, 4); //ACCELEROMETER CHANNEL Y
+                MyListAccY3.Add(NumFrames3, datosFrameFisicos3[1]);
+
+                datosFrameFisicos3[2] = System.BitConverter.ToSingle(medidasFrameFisicos3, 8); //ACCELEROMETER CHANNEL Z
+                MyListAccZ3.Add(NumFrames3, datosFrameFisicos3[2]);
+
+                datosFrameFisicos3[3] = System.BitConverter.ToSingle(medidasFrameFisicos3, 12); //GYROSCOPE CHANNEL X
+                MyListGyrX3.Add(NumFrames3, datosFrameFisicos3[3]);
+
+                datosFrameFisicos3[4] = System.BitConverter.ToSingle(medidasFrameFisicos3, 16); //GYROSCOPE CHANNEL Y
+                MyListGyrY3.Add(NumFrames3, datosFrameFisicos3[4]);
+
+                datosFrameFisicos3[5] = System.BitConverter.ToSingle(medidasFrameFisicos3, 20); //GYROSCOPE CHANNEL Z
+                MyListGyrZ3.Add(NumFrames3, datosFrameFisicos3[5]);
+
+                datosFrameFisicos3[6] = System.BitConverter.ToSingle(medidasFrameFisicos3, 24); //MAGNETOMETER CHANNEL X
+                MyListMagX3.Add(NumFrames3, datosFrameFisicos3[6]);
+
+                datosFrameFisicos3[7] = System.BitConverter.ToSingle(medidasFrameFisicos3, 28); //MAGNETOMETER CHANNEL Y
+                MyListMagY3.Add(NumFrames3, datosFrameFisicos3[7]);
+
+                datosFrameFisicos3[8] = System.BitConverter.ToSingle(medidasFrameFisicos3, 32); //MAGNETOMETER CHANNEL Z
+                MyListMagZ3.Add(NumFrames3, datosFrameFisicos3[8]);
+
+                datosFrameFisicos3[9] = System.BitConverter.ToSingle(medidasFrameFisicos3, 36); //TEMPERATURE
+                Temp3 = datosFrameFisicos3[9];
+
+                OnFrameReceivedFisicosIMU3(EventArgs.Empty);
+            }
+            catch
+            {
+                MessageBox.Show("ERROR");
+                CaptureState = CAPTURE_STATE.Finished;
+
+                groupBox2.Enabled = true;
+                button_Stop.Enabled = false;
+                button_STARTNEW.Enabled = true;
+                button_Save.Enabled = true;
+                if (imus == 1)
+                {
+                    groupBox4.Enabled = true;
+                }
+                else
+                {
+                    groupBox4.Enabled = false;
+                }
+                button_STARTNEW.Focus();
+
+                zedGraphControl_Acc.Invalidate();
+                zedGraphControl_Acc.AxisChange();
+                zedGraphControl_Gyr.Invalidate();
+                zedGraphControl_Gyr.AxisChange();
+                zedGraphControl_Mag.Invalidate();
+                zedGraphControl_Mag.AxisChange();
+            }
+        }
+
+        protected virtual void OnFrameReceivedFisicosIMU3(EventArgs e)
+        {
+            float[] frameData = new float[10];
+            if (frameReceivedFisicosIMU3Handler != null)
+            {
+                frameReceivedFisicosIMU3Handler(this, e);
+            }
+            for (int i = 0; i < 10; i++)
+            {
+                frameData[i] = datosFrameFisicos3[i];
+                auxdatosFrameFisicos3[i] = datosFrameFisicos3[i];
+            }
+
+            NumFrames3++;
+            MyFrame3.Add(frameData);
+        }
+
+        // IMU_4:
+        private void captureDataFisicosIMU4(object sender, SerialDataReceivedEventArgs e)
+        {
+            try
+            {
+                do { } while (_serialPort4.BytesToRead < packet_lenghtFisicos) ;
+                medidasFrameFisicos4.Initialize();
+                _serialPort4.Read(medidasFrameFisicos4, 0, packet_lenghtFisicos);
+
+                datosFrameFisicos4[0] = System.BitConverter.ToSingle(medidasFrameFisicos4, 0); //ACCELEROMETER CHANNEL X
+                MyListAccX4.Add(NumFrames4, datosFrameFisicos4[0]);
+
+                datosFrameFisicos4[1] = System.BitConverter.ToSingle(medidasFrameFisicos4, 4); //ACCELEROMETER CHANNEL Y
+                MyListAccY4.Add(NumFrames4, datosFrameFisicos4[1]);
+
+                datosFrameFisicos4[2] = System.BitConverter.ToSingle(medidasFrameFisicos4, 8); //ACCELEROMETER CHANNEL Z
+                MyListAccZ4.Add(NumFrames4, datosFrameFisicos4[2]);
+
+                datosFrameFisicos4[3] = System.BitConverter.ToSingle(medidasFrameFisicos4, 12); //GYROSCOPE CHANNEL X
+                MyListGyrX4.Add(NumFrames4, datosFrameFisicos4[3]);
+
+                datosFrameFisicos4[4] = System.BitConverter.ToSingle(medidasFrameFisicos4, 16); //GYROSCOPE CHANNEL Y
+                MyListGyrY4.Add(NumFrames4, datosFrameFisicos4[4]);
+
+                datosFrameFisicos4[5] = System.BitConverter.ToSingle(medidasFrameFisicos4, 20); //GYROSCOPE CHANNEL Z
+                MyListGyrZ4.Add(NumFrames4, datosFrameFisicos4[5]);
+
+                datosFrameFisicos4[6] = System.BitConverter.ToSingle(medidasFrameFisicos4, 24); //MAGNETOMETER CHANNEL X
+                MyListMagX4.Add(NumFrames4, datosFrameFisicos4[6]);
+
+                datosFrameFisicos4[7] = System.BitConverter.ToSingle(medidasFrameFisicos4, 28); //MAGNETOMETER CHANNEL Y
+                MyListMagY4.Add(NumFrames4, datosFrameFisicos4[7]);
+
+                datosFrameFisicos4[8] = System.BitConverter.ToSingle(medidasFrameFisicos4, 32); //MAGNETOMETER CHANNEL Z
+                MyListMagZ4.Add(NumFrames4, datosFrameFisicos4[8]);
+
+                datosFrameFisicos4[9] = System.BitConverter.ToSingle(medidasFrameFisicos4, 36); //TEMPERATURE
+                Temp4 = datosFrameFisicos4[9];
+
+                OnFrameReceivedFisicosIMU4(EventArgs.Empty);
+            }
+            catch
+            {
+                MessageBox.Show("ERROR");
+                CaptureState = CAPTURE_STATE.Finished;
+
+                groupBox2.Enabled = true;
+                button_Stop.Enabled = false;
+                button_STARTNEW.Enabled = true;
+                button_Save.Enabled = true;
+                if (imus == 1)
+                {
+                    groupBox4.Enabled = true;
+                }
+                else
+                {
+                    groupBox4.Enabled = false;
+                }
+                button_STARTNEW.Focus();
+
+                zedGraphControl_Acc.Invalidate();
+                zedGraphControl_Acc.AxisChange();
+                zedGraphControl_Gyr.Invalidate();
+                zedGraphControl_Gyr.AxisChange();
+                zedGraphControl_Mag.Invalidate();
+                zedGraphControl_Mag.AxisChange();
+            }
+        }
+
+        protected virtual void OnFrameReceivedFisicosIMU4(EventArgs e)
+        {
+            float[] frameData = new float[10];
+            if (frameReceivedFisicosIMU4Handler != null)
+            {
+                frameReceivedFisicosIMU4Handler(this, e);
+            }
+            for (int i = 0; i < 10; i++)
+            {
+                frameData[i] = datosFrameFisicos4[i];
+                auxdatosFrameFisicos4[i] = datosFrameFisicos4[i];
+            }
+
+            NumFrames4++;
+            MyFrame4.Add(frameData);
         }
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.IO.Ports;
 using ZedGraph;
-using Infragistics.Win.UltraWinGauge;
 using OpenTK;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
@@ -25,8 +24,8 @@ namespace EntornoDesarrolloAlgoritmo
 
             // Subscribers run synchronously, before any plotting or correction, and see
             // datosFrameAlgoritmoT2 exactly as decoded.
-            if (FrameReceivedAlgoritmoTIMU2 != null)
-                FrameReceivedAlgoritmoTIMU2(this, e);  // Evento para obtener el dato del segundo TIMU
+            if (frameReceivedAlgoritmoTIMU2Handler != null)
+                frameReceivedAlgoritmoTIMU2Handler(this, e);  // Evento para obtener el dato del segundo TIMU
             // Until this sensor has a reference (ALINEANDO2 false), the raw frame is plotted and
             // stored. The alignment check below runs after that, so the frame taken as reference
             // is itself recorded uncorrected, and correction starts with the next frame.
@@ -144,6 +143,7 @@ namespace EntornoDesarrolloAlgoritmo
                 medidas[6] = (float)DCM2[2, 0];
                 medidas[7] = (float)DCM2[2, 1];
                 medidas[8] = (float)DCM2[2, 2];
+                medidas[9] = datosFrameAlgoritmoT2[9];
 
                 // In this branch the plotted series receive the corrected matrix elements in row
                 // order, not the raw frame values.
@@ -204,8 +204,8 @@ namespace EntornoDesarrolloAlgoritmo
             MatrixLibrary.Matrix DCM2 = new MatrixLibrary.Matrix(3, 3);
             MatrixLibrary.Matrix DCM3 = new MatrixLibrary.Matrix(3, 3);
 
-            if (FrameReceivedAlgoritmoTIMU3 != null)
-                FrameReceivedAlgoritmoTIMU3(this, e);  // Evento para obtener el dato del tercero TIMU
+            if (frameReceivedAlgoritmoTIMU3Handler != null)
+                frameReceivedAlgoritmoTIMU3Handler(this, e);  // Evento para obtener el dato del tercero TIMU
             // Same flow as sensor 2: raw frames until sensor 3 takes a reference, corrected frames
             // afterwards.
             if (ALINEANDO3 == false)
@@ -298,6 +298,7 @@ namespace EntornoDesarrolloAlgoritmo
                 medidas[6] = (float)DCM2[2, 0];
                 medidas[7] = (float)DCM2[2, 1];
                 medidas[8] = (float)DCM2[2, 2];
+                medidas[9] = datosFrameAlgoritmoT3[9];
 
                 // The corrected matrix elements are plotted, not the raw frame values.
                 MyListAccX3.Add(NumFrames3, medidas[0]);
@@ -426,8 +427,8 @@ namespace EntornoDesarrolloAlgoritmo
             MatrixLibrary.Matrix DCM2 = new MatrixLibrary.Matrix(3, 3);
             MatrixLibrary.Matrix DCM3 = new MatrixLibrary.Matrix(3, 3);
 
-            if (FrameReceivedAlgoritmoTIMU4 != null)
-                FrameReceivedAlgoritmoTIMU4(this, e);   // Evento para obtener el dato del cuarto TIMU
+            if (frameReceivedAlgoritmoTIMU4Handler != null)
+                frameReceivedAlgoritmoTIMU4Handler(this, e);   // Evento para obtener el dato del cuarto TIMU
             // Same flow as sensor 2: raw frames until sensor 4 takes a reference, corrected frames
             // afterwards.
             if (ALINEANDO4 == false)
@@ -519,6 +520,7 @@ namespace EntornoDesarrolloAlgoritmo
                 medidas[6] = (float)DCM2[2, 0];
                 medidas[7] = (float)DCM2[2, 1];
                 medidas[8] = (float)DCM2[2, 2];
+                medidas[9] = datosFrameAlgoritmoT4[9];
 
                 MyListAccX4.Add(NumFrames4, medidas[0]);
                 MyListAccY4.Add(NumFrames4, medidas[1]);
@@ -785,8 +787,8 @@ namespace EntornoDesarrolloAlgoritmo
             float xx, yy, zz;                           // Variables aulixiares que se utilizarán para mapear el cubo 3D        
 
             // Subscribers see datosFrameAlgoritmo as decoded, before the copy below.
-            if (FrameReceivedAlgoritmoIMU1 != null)
-                FrameReceivedAlgoritmoIMU1(this, e);    // Evento para obtener el dato del primer TIMU            
+            if (frameReceivedAlgoritmoIMU1Handler != null)
+                frameReceivedAlgoritmoIMU1Handler(this, e);    // Evento para obtener el dato del primer TIMU            
 
             // All 19 values are copied. medidas is new on every call because MyFrame keeps the
             // reference.
@@ -847,6 +849,235 @@ namespace EntornoDesarrolloAlgoritmo
                         MyVertices1[i] = v1;
                     }
                 }
+            }
+        }
+
+        void captureDataAlgoritmoTIMU1(object sender, SerialDataReceivedEventArgs e)
+        {
+            try
+            {
+                iniciales = false;
+                do
+                {
+
+                } while (_serialPort.BytesToRead < packet_lenghtAlgoritmoT);
+
+                medidasFrameAlgoritmoT.Initialize();
+                _serialPort.Read(medidasFrameAlgoritmoT, 0, packet_lenghtAlgoritmoT);
+
+                datosFrameAlgoritmoT[0] = BitConverter.ToSingle(medidasFrameAlgoritmoT, 0);
+                datosFrameAlgoritmoT[1] = BitConverter.ToSingle(medidasFrameAlgoritmoT, 4);
+                datosFrameAlgoritmoT[2] = BitConverter.ToSingle(medidasFrameAlgoritmoT, 8);
+                datosFrameAlgoritmoT[3] = BitConverter.ToSingle(medidasFrameAlgoritmoT, 12);
+                datosFrameAlgoritmoT[4] = BitConverter.ToSingle(medidasFrameAlgoritmoT, 16);
+                datosFrameAlgoritmoT[5] = BitConverter.ToSingle(medidasFrameAlgoritmoT, 20);
+                datosFrameAlgoritmoT[6] = BitConverter.ToSingle(medidasFrameAlgoritmoT, 24);
+                datosFrameAlgoritmoT[7] = BitConverter.ToSingle(medidasFrameAlgoritmoT, 28);
+                datosFrameAlgoritmoT[8] = BitConverter.ToSingle(medidasFrameAlgoritmoT, 32);
+                Temp = BitConverter.ToSingle(medidasFrameAlgoritmoT, 36);
+                datosFrameAlgoritmoT[9] = Temp;
+
+                OnFrameReceivedAlgoritmoTIMU1(new EventArgs());
+            }
+            catch
+            {
+                MessageBox.Show("ERROR");
+                CaptureState = CAPTURE_STATE.Finished;
+
+                groupBox2.Enabled = true;
+                button_Stop.Enabled = false;
+                button_STARTNEW.Enabled = true;
+                button_Save.Enabled = true;
+                if (imus == 1)
+                {
+                    groupBox4.Enabled = true;
+                }
+                else
+                {
+                    groupBox4.Enabled = false;
+                }
+                button_STARTNEW.Focus();
+
+                zedGraphControl_Acc.Invalidate();
+                zedGraphControl_Acc.AxisChange();
+                zedGraphControl_Gyr.Invalidate();
+                zedGraphControl_Gyr.AxisChange();
+                zedGraphControl_Mag.Invalidate();
+                zedGraphControl_Mag.AxisChange();
+            }
+        }
+
+        protected virtual void OnFrameReceivedAlgoritmoTIMU1(EventArgs e)
+        {
+            float[] medidas = new float[10];            // [m11, m12, m13, m21, m22, m23, m31, m32, m33, temp]
+            float[] medida = new float[3];
+            OpenTK.Vector3 v = new OpenTK.Vector3();
+            float xx, yy, zz;
+
+            if (frameReceivedAlgoritmoTIMU1Handler != null)
+                frameReceivedAlgoritmoTIMU1Handler(this, e);
+
+            MyListAccX.Add(NumFrames, datosFrameAlgoritmoT[0]);
+            MyListAccY.Add(NumFrames, datosFrameAlgoritmoT[1]);
+            MyListAccZ.Add(NumFrames, datosFrameAlgoritmoT[2]);
+            MyListGyrX.Add(NumFrames, datosFrameAlgoritmoT[3]);
+            MyListGyrY.Add(NumFrames, datosFrameAlgoritmoT[4]);
+            MyListGyrZ.Add(NumFrames, datosFrameAlgoritmoT[5]);
+            MyListMagX.Add(NumFrames, datosFrameAlgoritmoT[6]);
+            MyListMagY.Add(NumFrames, datosFrameAlgoritmoT[7]);
+            MyListMagZ.Add(NumFrames, datosFrameAlgoritmoT[8]);
+
+            for (int i = 0; i < 10; i++)
+            {
+                medidas[i] = datosFrameAlgoritmoT[i];
+                auxdatosFrameAlgoritmoT[i] = datosFrameAlgoritmoT[i];
+            }
+            NumFrames++;
+            MyFrame.Add(medidas);
+
+            if ((NumFrames % numericUpDown_Frec.Value) == 0) SSAux++;
+            if (SSAux == 60) { SSAux = 0; MMAux++; }
+            if (MMAux == 60) { MMAux = 0; HHAux++; }
+
+            // Sensor 1 is the reference: on Align its matrix becomes DCMreferencia, and the next
+            // frame of sensor 2, 3 or 4 (ALINEANDO) takes its offset from DCMinvertida.
+            if (ALINEAR == true)
+            {
+                DCMreferencia[0, 0] = medidas[0];
+                DCMreferencia[0, 1] = medidas[1];
+                DCMreferencia[0, 2] = medidas[2];
+                DCMreferencia[1, 0] = medidas[3];
+                DCMreferencia[1, 1] = medidas[4];
+                DCMreferencia[1, 2] = medidas[5];
+                DCMreferencia[2, 0] = medidas[6];
+                DCMreferencia[2, 1] = medidas[7];
+                DCMreferencia[2, 2] = medidas[8];
+                DCMinvertida = Matrix.Inverse(DCMreferencia);
+                ALINEAR = false;
+                ALINEANDO = true;
+            }
+
+            if (Cubo3Dabierto == true && c.Cerrado() == false)
+            {
+                if (c.SensorSeleccionado() == 1)
+                {
+                    for (int i = 0; i < 8; i++)
+                    {
+                        v = (OpenTK.Vector3)MyCaja1[i];
+
+                        medida[0] = v.Y;
+                        medida[1] = v.X;
+                        medida[2] = v.Z;
+
+                        yy = medida[0] * medidas[0] + medida[1] * medidas[3] + medida[2] * medidas[6];
+                        xx = medida[0] * medidas[1] + medida[1] * medidas[4] + medida[2] * medidas[7];
+                        zz = medida[0] * medidas[2] + medida[1] * medidas[5] + medida[2] * medidas[8];
+
+                        OpenTK.Vector3 v1 = new OpenTK.Vector3(xx, yy, zz);
+                        MyVertices1[i] = v1;
+                    }
+                }
+            }
+        }
+
+        void captureDataAlgoritmoTIMU2(object sender, SerialDataReceivedEventArgs e)
+        {
+            try
+            {
+                do
+                {
+
+                } while (_serialPort2.BytesToRead < packet_lenghtAlgoritmoT);
+
+                medidasFrameAlgoritmoT2.Initialize();
+                _serialPort2.Read(medidasFrameAlgoritmoT2, 0, packet_lenghtAlgoritmoT);
+
+                datosFrameAlgoritmoT2[0] = BitConverter.ToSingle(medidasFrameAlgoritmoT2, 0);
+                datosFrameAlgoritmoT2[1] = BitConverter.ToSingle(medidasFrameAlgoritmoT2, 4);
+                datosFrameAlgoritmoT2[2] = BitConverter.ToSingle(medidasFrameAlgoritmoT2, 8);
+                datosFrameAlgoritmoT2[3] = BitConverter.ToSingle(medidasFrameAlgoritmoT2, 12);
+                datosFrameAlgoritmoT2[4] = BitConverter.ToSingle(medidasFrameAlgoritmoT2, 16);
+                datosFrameAlgoritmoT2[5] = BitConverter.ToSingle(medidasFrameAlgoritmoT2, 20);
+                datosFrameAlgoritmoT2[6] = BitConverter.ToSingle(medidasFrameAlgoritmoT2, 24);
+                datosFrameAlgoritmoT2[7] = BitConverter.ToSingle(medidasFrameAlgoritmoT2, 28);
+                datosFrameAlgoritmoT2[8] = BitConverter.ToSingle(medidasFrameAlgoritmoT2, 32);
+                Temp2 = BitConverter.ToSingle(medidasFrameAlgoritmoT2, 36);
+                datosFrameAlgoritmoT2[9] = Temp2;
+
+                OnFrameReceivedAlgoritmoTIMU2(new EventArgs());
+            }
+            catch
+            {
+                MessageBox.Show("ERROR");
+                CaptureState = CAPTURE_STATE.Finished;
+
+                groupBox2.Enabled = true;
+                button_Stop.Enabled = false;
+                button_STARTNEW.Enabled = true;
+                button_Save.Enabled = true;
+                if (imus == 1)
+                {
+                    groupBox4.Enabled = true;
+                }
+                else
+                {
+                    groupBox4.Enabled = false;
+                }
+                button_STARTNEW.Focus();
+
+                zedGraphControl_Acc.Invalidate();
+                zedGraphControl_Acc.AxisChange();
+                zedGraphControl_Gyr.Invalidate();
+                zedGraphControl_Gyr.AxisChange();
+                zedGraphControl_Mag.Invalidate();
+                zedGraphControl_Mag.AxisChange();
+            }
+        }
+
+        public FUNCTION_RESULT StartAlgoritmoT4IMU()
+        {
+            // Same sequence as StartAlgoritmo4IMU with the 'O' frame (orientation only).
+            byte Channels = 0x4F;
+            try
+            {
+                if (imus == 1)
+                {
+                    ConfigIMU1(Convert.ToByte(numericUpDown_Frec.Value));
+                    StartIMU1(Channels, packet_lenghtAlgoritmoT);
+                }
+                if (imus == 2)
+                {
+                    ConfigIMU1(Convert.ToByte(numericUpDown_Frec.Value));
+                    ConfigIMU2(Convert.ToByte(numericUpDown_Frec.Value));
+                    StartIMU1(Channels, packet_lenghtAlgoritmoT);
+                    StartIMU2(Channels, packet_lenghtAlgoritmoT);
+                }
+                if (imus == 3)
+                {
+                    ConfigIMU1(Convert.ToByte(numericUpDown_Frec.Value));
+                    ConfigIMU2(Convert.ToByte(numericUpDown_Frec.Value));
+                    ConfigIMU3(Convert.ToByte(numericUpDown_Frec.Value));
+                    StartIMU1(Channels, packet_lenghtAlgoritmoT);
+                    StartIMU2(Channels, packet_lenghtAlgoritmoT);
+                    StartIMU3(Channels, packet_lenghtAlgoritmoT);
+                }
+                if (imus == 4)
+                {
+                    ConfigIMU1(Convert.ToByte(numericUpDown_Frec.Value));
+                    ConfigIMU2(Convert.ToByte(numericUpDown_Frec.Value));
+                    ConfigIMU3(Convert.ToByte(numericUpDown_Frec.Value));
+                    ConfigIMU4(Convert.ToByte(numericUpDown_Frec.Value));
+                    StartIMU1(Channels, packet_lenghtAlgoritmoT);
+                    StartIMU2(Channels, packet_lenghtAlgoritmoT);
+                    StartIMU3(Channels, packet_lenghtAlgoritmoT);
+                    StartIMU4(Channels, packet_lenghtAlgoritmoT);
+                }
+                CaptureState = CAPTURE_STATE.InProccess;
+                return FUNCTION_RESULT.FunctionOK;
+            }
+            catch
+            {
+                return FUNCTION_RESULT.FunctionAbort;
             }
         }
     }

@@ -11,6 +11,7 @@ using OpenTK;
 using OpenTK.Graphics;
 using OpenTK.Graphics.OpenGL;
 using Infragistics.Win.Misc;
+using Label = System.Windows.Forms.Label;
 
 namespace EntornoDesarrolloAlgoritmo
 {
