@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
-using System.Threading;
 using System.Windows.Forms;
 
 namespace EntornoDesarrolloAlgoritmo
@@ -13,8 +11,6 @@ namespace EntornoDesarrolloAlgoritmo
     /// </summary>
     public class KalmanForm : Form
     {
-        private const int ReplyTimeoutMs = 1000;
-
         private readonly SerialPort port;
         private readonly NumericUpDown numericUpDown_ProcessNoise;
         private readonly NumericUpDown numericUpDown_MeasurementNoise;
@@ -95,16 +91,7 @@ namespace EntornoDesarrolloAlgoritmo
             Array.Copy(BitConverter.GetBytes((float)numericUpDown_MeasurementNoise.Value), 0, command, 5, 4);
             port.Write(command, 0, command.Length);
 
-            Stopwatch watch = Stopwatch.StartNew();
-            while (port.BytesToRead < 1)
-            {
-                if (watch.ElapsedMilliseconds > ReplyTimeoutMs)
-                {
-                    MessageBox.Show("NO ANSWER", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    return;
-                }
-                Thread.Sleep(1);
-            }
+            do { } while (port.BytesToRead < 1);
             byte[] reply = new byte[1];
             port.Read(reply, 0, 1);
             if (reply[0] == 6)

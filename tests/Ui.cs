@@ -21,6 +21,7 @@ namespace Tests
         /// <summary>Called for a modal window that is not a message box; it must close it.</summary>
         public Action<Form> OnDialog;
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+        private readonly HashSet<Form> handled = new HashSet<Form>();
         private readonly List<KeyValuePair<DateTime, Action>> pending = new List<KeyValuePair<DateTime, Action>>();
 
         public Ui(string ports = "COM1 COM2 COM3 COM4")
@@ -67,6 +68,12 @@ namespace Tests
             Get<Button>(button).PerformClick();
         }
 
+        /// <summary>Calls a handler whose control the window keeps disabled in this state.</summary>
+        public void Handler(string name)
+        {
+            typeof(Form1).GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Form, new object[] { Form, EventArgs.Empty });
+        }
+
         /// <summary>Runs the action after ms milliseconds of message pumping (also inside a modal loop).</summary>
         public void After(int ms, Action action)
         {
@@ -111,15 +118,17 @@ namespace Tests
 
         private void Tick(object sender, EventArgs e)
         {
+            // Actions are posted rather than run here, so a modal window they open runs its own
+            // loop, in which this timer goes on ticking.
             foreach (KeyValuePair<DateTime, Action> p in pending.ToArray())
             {
                 if (p.Key <= DateTime.Now)
                 {
                     pending.Remove(p);
-                    p.Value();
+                    Form.BeginInvoke(p.Value);
                 }
             }
-            foreach (Form f in new List<Form>(OpenForms()))
+            foreach (Form f in OpenForms())
             {
                 FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
                 if (text != null)
@@ -127,9 +136,29 @@ namespace Tests
                     Messages.Add(f.Text + ": " + text.GetValue(f));
                     f.Close();
                 }
-                else if (f.Modal && OnDialog != null)
+                else if (f.Modal && OnDialog != null && handled.Add(f))
                 {
-                    OnDialog(f);
+                    Form.BeginInvoke(OnDialog, f);
+                }
+            }
+        }
+
+        /// <summary>Types a path into a file dialog and confirms it.</summary>
+        public static void ChooseFile(Form dialog, string path)
+        {
+            foreach (Control c in dialog.Controls)
+            {
+                ComboBox box = c as ComboBox;
+                if (box != null && box.DropDownStyle == ComboBoxStyle.DropDown && box.GetType() == typeof(ComboBox))
+                {
+                    box.Text = path;
+                }
+            }
+            foreach (Control c in dialog.Controls)
+            {
+                if (c is Button && (c.Text == "Open" || c.Text == "Save"))
+                {
+                    ((Button)c).PerformClick();
                 }
             }
         }
