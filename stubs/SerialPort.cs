@@ -1,8 +1,8 @@
 // Stand-in for System.IO.Ports.SerialPort together with the inertial sensor at its far end.
 // Under Mono the real SerialPort never raises DataReceived and cannot open a pseudo-terminal, and
-// no sensor is attached to these machines, so this class simulates both, as Form1 uses them (see
-// /work/shared/sensor-protocol.md). Declared in Form1's namespace, it takes precedence over
-// System.IO.Ports.SerialPort for the unqualified name; the System.IO.Ports enums and delegate stay.
+// no sensor is attached to these machines, so this class simulates both, as Form1 uses them.
+// Declared in Form1's namespace, it takes precedence over System.IO.Ports.SerialPort for the
+// unqualified name; the System.IO.Ports enums and delegate stay.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
