@@ -27,8 +27,8 @@ namespace EntornoDesarrolloAlgoritmo
         private void arbolEjes_Click(object sender, System.EventArgs e)
         {
             // With option below 4, each sensor has three groups of three axes, and each group
-            // follows its axes. With option above 4, each sensor has four direct children, and the
-            // sensor node follows them. Option equal to 4 changes nothing here.
+            // follows its axes. From option 4 up, each sensor has four direct children, and the
+            // sensor node follows them.
             if (option < 4)
             {                
                 // The goto case chain makes imus = n process root nodes n-1 down to 0, so every
@@ -163,7 +163,7 @@ namespace EntornoDesarrolloAlgoritmo
                 }
             }
             else
-                if (option > 4)
+                if (option >= 4)
                 {
                     switch (imus)
                     {
