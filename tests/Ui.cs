@@ -128,6 +128,8 @@ namespace Tests
                     Form.BeginInvoke(p.Value);
                 }
             }
+            // A dialog shown again (Mono's file dialogs reuse their form) is handled again.
+            handled.RemoveWhere(f => !f.Visible);
             foreach (Form f in OpenForms())
             {
                 FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
