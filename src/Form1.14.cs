@@ -241,7 +241,7 @@ namespace EntornoDesarrolloAlgoritmo
             String[] temp_resul;
             int k = 0;
 
-            // The file is only opened and sent when the connection result is SUCCESS.
+            // The file is only opened and sent when the connection result is ConnectOK.
             if (Connect_Result == CONNECT_RESULT.ConnectOK)
             {
                 if (openFileDialog_F.ShowDialog() == DialogResult.OK)
