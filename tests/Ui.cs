@@ -40,11 +40,6 @@ namespace Tests
             return (T)Field(o, name).GetValue(o);
         }
 
-        public static void Set(object o, string name, object value)
-        {
-            Field(o, name).SetValue(o, value);
-        }
-
         private static FieldInfo Field(object o, string name)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
