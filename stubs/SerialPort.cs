@@ -82,10 +82,17 @@ namespace EntornoDesarrolloAlgoritmo
             }
         }
 
-        /// <summary>The names in SENSOR_PORTS (space-separated), COM1 to COM4 when it is unset.</summary>
+        /// <summary>
+        /// The names in SENSOR_PORTS (space-separated), COM1 to COM4 when it is unset. When it is the
+        /// path of an existing file, the names are read from that file at each call.
+        /// </summary>
         public static string[] GetPortNames()
         {
             string names = Environment.GetEnvironmentVariable("SENSOR_PORTS") ?? "COM1 COM2 COM3 COM4";
+            if (File.Exists(names))
+            {
+                names = File.ReadAllText(names);
+            }
             return names.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
         }
 
