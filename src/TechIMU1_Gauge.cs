@@ -135,7 +135,7 @@ namespace EntornoDesarrolloAlgoritmo
 
         internal static string Titulo(int sensor, string serial, string modo)
         {
-            return "TechIMU " + sensor + " - " + serial + " - " + modo;
+            return "Sensor " + sensor + " - " + serial + " - " + modo;
         }
 
         internal static string[] Unir(string[] a, string[] b)

@@ -17,7 +17,7 @@ namespace EntornoDesarrolloAlgoritmo
             label.TextAlign = ContentAlignment.MiddleCenter;
             label.Dock = DockStyle.Fill;
 
-            Text = "Tech IMU";
+            Text = "Inertial sensors";
             ClientSize = new Size(280, 70);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             ControlBox = false;
