@@ -714,7 +714,7 @@ using OpenTK;
                 {
                     // An all-zero quaternion makes r = 0, and 0 / 0 in double is NaN, so every
                     // cube vertex becomes NaN.
-                    Rxx[m] = Convert.ToSingle((xx[m] / r));
+                    Rxx[m] = Convert.ToSingle((xx[m] / (r * r)));
                 }
 
                 for (int m = 0; m < 8; m++)
@@ -854,7 +854,7 @@ using OpenTK;
 
                 for (int m = 0; m < 9; m++)
                 {
-                    Rxx[m] = Convert.ToSingle((xx[m] / r));
+                    Rxx[m] = Convert.ToSingle((xx[m] / (r * r)));
                 }
 
                 for (int m = 0; m < 8; m++)

@@ -81,7 +81,7 @@ namespace EntornoDesarrolloAlgoritmo
 
                 for (int i = 0; i < 9; i++)
                 {
-                    rotacion_normalizada[i] = Convert.ToSingle(rotacion[i] / norma);
+                    rotacion_normalizada[i] = Convert.ToSingle(rotacion[i] / (norma * norma));
                 }
 
                 // Corners are read from MyCaja1 and written to MyVertices1, so each frame's pose
@@ -266,7 +266,7 @@ namespace EntornoDesarrolloAlgoritmo
 
                 for (int i = 0; i < 9; i++)
                 {
-                    rotacion_normalizada[i] = Convert.ToSingle(rotacion[i] / norma);
+                    rotacion_normalizada[i] = Convert.ToSingle(rotacion[i] / (norma * norma));
                 }
 
                 for (int j = 0; j < 8; ++j)
@@ -562,7 +562,7 @@ namespace EntornoDesarrolloAlgoritmo
 
                 for (int i = 0; i < 9; i++)
                 {
-                    rotacion_normalizada[i] = Convert.ToSingle(rotacion[i] / norma);
+                    rotacion_normalizada[i] = Convert.ToSingle(rotacion[i] / (norma * norma));
                 }
 
                 for (int j = 0; j < 8; ++j)
@@ -738,7 +738,7 @@ namespace EntornoDesarrolloAlgoritmo
 
                 for (int i = 0; i < 9; i++)
                 {
-                    rotacion_normalizada[i] = Convert.ToSingle(rotacion[i] / norma);
+                    rotacion_normalizada[i] = Convert.ToSingle(rotacion[i] / (norma * norma));
                 }
 
                 for (int j = 0; j < 8; ++j)
@@ -911,7 +911,7 @@ namespace EntornoDesarrolloAlgoritmo
 
                 for (int i = 0; i < 9; i++)
                 {
-                    rotacion_normalizada[i] = Convert.ToSingle(rotacion[i] / norma);
+                    rotacion_normalizada[i] = Convert.ToSingle(rotacion[i] / (norma * norma));
                 }
 
                 for (int j = 0; j < 8; ++j)

@@ -71,9 +71,9 @@ namespace EntornoDesarrolloAlgoritmo {
 					matricecuaternio4[7] = 2 * (cuaternio4[1] * cuaternio4[2] - cuaternio4[3] * cuaternio4[0]);
 					matricecuaternio4[8] = (-cuaternio4[0] * cuaternio4[0] - cuaternio4[1] * cuaternio4[1] + cuaternio4[2] * cuaternio4[2] + cuaternio4[3] * cuaternio4[3]);
 
-					// dividimos por la norma la matríz 
+					// dividimos por la norma al cuadrado la matríz 
 					for (int i = 0; i < 9; i++)
-						matriz_escalado_final[i] = Convert.ToSingle(matricecuaternio4[i] / norma_4);
+						matriz_escalado_final[i] = Convert.ToSingle(matricecuaternio4[i] / (norma_4 * norma_4));
 
 					// una vez que he calculado la matriz de rotación se le aplica 
 					// esa matriz a cada vértice que posee el cubo.

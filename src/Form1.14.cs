@@ -272,6 +272,10 @@ namespace EntornoDesarrolloAlgoritmo
                         System.Windows.Forms.MessageBox.Show("Fallo en la posición nº " + errorNumber.ToString());
                         return;
                     }
+                    finally
+                    {
+                        sr.Close();
+                    }
                     // Each float becomes 4 bytes in the machine's byte order, so value k occupies
                     // bytes 4k to 4k+3. The 57 values fill all 228 bytes.
                     for (i = 0; i < (4 * 57); i += 4)
@@ -286,7 +290,7 @@ namespace EntornoDesarrolloAlgoritmo
                     Byte[] Barrera_temp = new Byte[_serialPort.BytesToRead];
                     if (_serialPort.BytesToRead > 0)
                     {
-                        _serialPort.Read(Barrera_temp, 0, _serialPort.BytesToRead);
+                        _serialPort.Read(Barrera_temp, 0, Barrera_temp.Length);
                     }
                     _serialPort.DiscardInBuffer();
                     _serialPort.DiscardOutBuffer();
@@ -299,9 +303,17 @@ namespace EntornoDesarrolloAlgoritmo
 
                     _serialPort.Write(arrayTemporal, 0, 229);
 
-                    // Blocks the UI thread until the device has sent at least one byte.
-                    do{}while ((_serialPort.BytesToRead < 1));
-                    _serialPort.Read(BufferReciboSerie, 0, 1);
+                    // Read waits up to ReadTimeout for the device's reply byte; no reply is an
+                    // error.
+                    try
+                    {
+                        _serialPort.Read(BufferReciboSerie, 0, 1);
+                    }
+                    catch (TimeoutException)
+                    {
+                        MessageBox.Show("CALIBRATION", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return;
+                    }
                     // Only reply bytes 6 and 15 produce a message. Any other value ends the method
                     // without one.
                     if (BufferReciboSerie[0] == 6)
@@ -331,7 +343,7 @@ namespace EntornoDesarrolloAlgoritmo
             int i;
             if (_serialPort.BytesToRead > 0)
             {
-                _serialPort.Read(Barrera_temp, 0, _serialPort.BytesToRead);
+                _serialPort.Read(Barrera_temp, 0, Barrera_temp.Length);
             }
             _serialPort.DiscardInBuffer();
             _serialPort.DiscardOutBuffer();
@@ -342,12 +354,22 @@ namespace EntornoDesarrolloAlgoritmo
             arrayCommand[0] = (byte)'Q';
             _serialPort.Write(arrayCommand, 0, 1);
 
-            // Blocks the UI thread until the whole 228-byte block has arrived.
-            do
-            {}
-            while (_serialPort.BytesToRead < 228);
-
-            _serialPort.Read(arrayTemporal, 0, 228);
+            // Each Read waits up to ReadTimeout for the rest of the 228-byte block; a block that
+            // does not all come is an error.
+            int leidos = 0;
+            try
+            {
+                do
+                {
+                    leidos += _serialPort.Read(arrayTemporal, leidos, 228 - leidos);
+                }
+                while (leidos < 228);
+            }
+            catch (TimeoutException)
+            {
+                MessageBox.Show("CALIBRATION", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             // convertirlo en float
             for (i=0; i<57; i+=1)
             {

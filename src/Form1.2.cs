@@ -438,14 +438,14 @@ namespace EntornoDesarrolloAlgoritmo
             config[0] = 118; //ASCII 'v'
             c.Write(config, 0, 1);
 
-            // This loop ends only once 20 bytes are buffered. ReadTimeout does not bound it
-            // because no read is pending while it spins.
+            // Each Read waits up to ReadTimeout for the rest of the 20 characters and throws
+            // TimeoutException when they do not come, which the Connect methods catch.
+            int leidos = 0;
             do
             {
-            } while (c.BytesToRead < 20);
-
-            // The bytes are turned into characters using the port's Encoding.
-            c.Read(letras, 0, 20);
+                // The bytes are turned into characters using the port's Encoding.
+                leidos += c.Read(letras, leidos, 20 - leidos);
+            } while (leidos < 20);
             cadena = new String(letras);
 
             return cadena;
@@ -453,9 +453,9 @@ namespace EntornoDesarrolloAlgoritmo
 
         /// <summary>
         /// Returns NoComPort when no port is selected. It returns ConnectOK after an ACK (6) to
-        /// 'c', having stored the 20-character reply to 'v' in serial1. Otherwise it returns
-        /// ConnectFailed and resets CaptureState. Only the no-port path writes Connect_Result, so
-        /// callers must use the return value.
+        /// 'c', having stored the 20-character reply to 'v' in serial1. Otherwise it closes the
+        /// port, returns ConnectFailed and resets CaptureState. Only the no-port path writes
+        /// Connect_Result, so callers must use the return value.
         /// </summary>
         public CONNECT_RESULT Connect()
         {
@@ -466,6 +466,9 @@ namespace EntornoDesarrolloAlgoritmo
             }
 
             //Opciones de configuración de la conexión serie
+            // A port left open by an earlier attempt that did not end in a connection is
+            // released before it is replaced, or opening its name again would fail.
+            _serialPort.Close();
             _serialPort = new SerialPort();
             // 115200 baud, 8 data bits, no parity and two stop bits. These must match the sensor's
             // serial settings or the ACK byte will not be read as 6.
@@ -521,6 +524,7 @@ namespace EntornoDesarrolloAlgoritmo
                 }
                 else
                 {
+                    _serialPort.Close();
                     CaptureState = CAPTURE_STATE.NotStarted;
                     return CONNECT_RESULT.ConnectFailed;
                 }
@@ -529,6 +533,7 @@ namespace EntornoDesarrolloAlgoritmo
             {
                 // Every exception from opening, writing or reading ends here with CaptureState
                 // reset.
+                _serialPort.Close();
                 CaptureState = CAPTURE_STATE.NotStarted;
                 return CONNECT_RESULT.ConnectFailed;
             }
@@ -546,6 +551,7 @@ namespace EntornoDesarrolloAlgoritmo
             }
 
             //Opciones de configuración de la conexión serie
+            _serialPort2.Close();
             _serialPort2 = new SerialPort();
             _serialPort2.BaudRate = 115200; //Baudrate fijo
             _serialPort2.Parity = Parity.None;
@@ -591,12 +597,14 @@ namespace EntornoDesarrolloAlgoritmo
                 }
                 else
                 {
+                    _serialPort2.Close();
                     CaptureState = CAPTURE_STATE.NotStarted;
                     return CONNECT_RESULT.ConnectFailed;
                 }
             }
             catch
             {
+                _serialPort2.Close();
                 CaptureState = CAPTURE_STATE.NotStarted;
                 return CONNECT_RESULT.ConnectFailed;
             }
@@ -614,6 +622,7 @@ namespace EntornoDesarrolloAlgoritmo
             }
 
             //Opciones de configuración de la conexión serie
+            _serialPort3.Close();
             _serialPort3 = new SerialPort();
             _serialPort3.BaudRate = 115200; //Baudrate fijo
             _serialPort3.Parity = Parity.None;
@@ -657,12 +666,14 @@ namespace EntornoDesarrolloAlgoritmo
                 }
                 else
                 {
+                    _serialPort3.Close();
                     CaptureState = CAPTURE_STATE.NotStarted;
                     return CONNECT_RESULT.ConnectFailed;
                 }
             }
             catch
             {
+                _serialPort3.Close();
                 CaptureState = CAPTURE_STATE.NotStarted;
                 // Here the failure is also stored in Connect_Result.
                 return Connect_Result = CONNECT_RESULT.ConnectFailed;
@@ -681,6 +692,7 @@ namespace EntornoDesarrolloAlgoritmo
             }
 
             //Opciones de configuración de la conexión serie
+            _serialPort4.Close();
             _serialPort4 = new SerialPort();
             _serialPort4.BaudRate = 115200; //Baudrate fijo
             _serialPort4.Parity = Parity.None;
@@ -723,12 +735,14 @@ namespace EntornoDesarrolloAlgoritmo
                 }
                 else
                 {
+                    _serialPort4.Close();
                     CaptureState = CAPTURE_STATE.NotStarted;
                     return CONNECT_RESULT.ConnectFailed;
                 }
             }
             catch
             {
+                _serialPort4.Close();
                 CaptureState = CAPTURE_STATE.NotStarted;
                 return Connect_Result = CONNECT_RESULT.ConnectFailed;
             }

@@ -24,6 +24,9 @@ namespace EntornoDesarrolloAlgoritmo
         {
             try
             {
+                // A click with no box ticked falls to the "No Tech IMU" case, whatever an earlier
+                // click left in imus.
+                imus = 0;
                 // Sensors are connected in order 1 to 4, and every ticked sensor is tried before
                 // any result is checked. A failure on sensor 1 does not stop sensors 2 to 4 from
                 // being connected.

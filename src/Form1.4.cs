@@ -81,11 +81,9 @@ namespace EntornoDesarrolloAlgoritmo
                     ushort[] InfoSensors3 = new ushort[10];
                     ushort[] InfoSensors4 = new ushort[10];
 
-                    // The name recorded in the header gets ".capd" appended to the name chosen in
-                    // the dialog, but the file is still created under the chosen name. The
-                    // FileInfo is used only to build the "Name:" line, so the header and the real
-                    // file name differ by that suffix.
-                    System.IO.FileInfo MyFileInfo = new System.IO.FileInfo (saveFileDialog_Save.FileName + ".capd"); // it changes to capd
+                    // The FileInfo is used only to build the "Name:" line, which names the file
+                    // created under the name chosen in the dialog.
+                    System.IO.FileInfo MyFileInfo = new System.IO.FileInfo (saveFileDialog_Save.FileName);
                     MySw.WriteLine("Caltatix S.L - Tech IMU 3D USB");
                     MySw.WriteLine("==========================================================================");
                     MySw.WriteLine();

@@ -264,7 +264,7 @@ namespace EntornoDesarrolloAlgoritmo
 
                     ultraTile1.Caption = "Accelerometer [m/s^2]";
                     MyPaneAcc.XAxis.Title.Text = "FRAMES";
-                    MyPaneMag.YAxis.Title.IsVisible = false;
+                    MyPaneAcc.YAxis.Title.IsVisible = false;
 
                     ultraTile3.Caption = "Gyroscope [rad/s]";
                     MyPaneGyr.XAxis.Title.Text = "FRAMES";

@@ -91,9 +91,17 @@ namespace EntornoDesarrolloAlgoritmo
             Array.Copy(BitConverter.GetBytes((float)numericUpDown_MeasurementNoise.Value), 0, command, 5, 4);
             port.Write(command, 0, command.Length);
 
-            do { } while (port.BytesToRead < 1);
+            // Read waits up to ReadTimeout for the reply byte; no reply is an error.
             byte[] reply = new byte[1];
-            port.Read(reply, 0, 1);
+            try
+            {
+                port.Read(reply, 0, 1);
+            }
+            catch (TimeoutException)
+            {
+                MessageBox.Show("KALMAN", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             if (reply[0] == 6)
             {
                 MessageBox.Show("KALMAN", "OK", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);

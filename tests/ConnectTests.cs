@@ -50,6 +50,17 @@ namespace Tests
                 Assert.Equal(new[] { "INFO: Tech IMU 1 ERROR" }, ui.Messages);
                 Assert.False(ui.Get<GroupBox>("groupBox2").Enabled);
                 Assert.False(ui.Get<SerialPort>("_serialPort").IsOpen);
+
+                // Sensor 2 gone while sensor 1 answers: once it is back, a second Connect finds
+                // both, as no port stays held by the failed attempt.
+                Environment.SetEnvironmentVariable("SENSOR_PORTS", "COM1 COM3 COM4 COM5");
+                ui.Messages.Clear();
+                ui.Connect(2);
+                Assert.Equal(new[] { "INFO: Tech IMU 2 ERROR" }, ui.Messages);
+                Environment.SetEnvironmentVariable("SENSOR_PORTS", "COM1 COM2 COM3 COM4");
+                ui.Connect(2);
+                Assert.Contains(ui.Messages, m => m.Contains("Tech IMU 1: ") && m.Contains("Tech IMU 2: "));
+                Assert.True(ui.Get<GroupBox>("groupBox2").Enabled);
             }
         }
     }
