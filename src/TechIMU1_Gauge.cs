@@ -206,7 +206,7 @@ namespace EntornoDesarrolloAlgoritmo
         }
 
         /// <summary>
-        /// The chart ranges of Form1.7.cs: raw 0..4095, acc ±50 m/s², gyr ±15 rad/s, mag ±120 µT,
+        /// The chart ranges of Form1.Start.cs: raw 0..4095, acc ±50 m/s², gyr ±15 rad/s, mag ±120 µT,
         /// matrix and quaternion ±1.05. Temperature has no chart; it gets -40..85 °C.
         /// </summary>
         private static Brush Escala(string nombre, bool crudo, out float min, out float max, out string unidad)
