@@ -11,7 +11,7 @@ namespace EntornoDesarrolloAlgoritmo {
         /// curves; otherwise it means its quaternion curves.
         /// </summary>
         private void arbolEjes_AfterCheck_1(object sender, TreeViewEventArgs e) {
-            int cantidadFilasNodoRaiz = 0;
+            int numeroSensor = 0;
             // Setting Checked on a child raises AfterCheck again for that child. The cascade
             // therefore walks the whole subtree, and each descendant's own curves are updated by
             // its own nested call before this call carries on.
@@ -26,11 +26,11 @@ namespace EntornoDesarrolloAlgoritmo {
                     // Convert.ToInt32 turns a null Tag into 0, which matches no case, so the
                     // curves stay as they are. A Tag that is a string that isn't an integer throws
                     // FormatException.
-                    cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Tag);
+                    numeroSensor = System.Convert.ToInt32(e.Node.Tag);
                     // Sensor 1's curves have no number suffix, while sensors 2 to 4 add their
                     // number. For example, a root Tag of "3" selects MyLineCurveAccX3 through
                     // MyLineCurveMagZ3. Any value outside 1 to 4 changes nothing.
-                    switch (cantidadFilasNodoRaiz) {
+                    switch (numeroSensor) {
                         case 1:
                             MyLineCurveAccX.IsVisible = e.Node.Checked;
                             MyLineCurveAccY.IsVisible = e.Node.Checked;
@@ -87,8 +87,8 @@ namespace EntornoDesarrolloAlgoritmo {
                     if (e.Node.Tag == "Acce") {
                         // For a group node, the sensor number comes from its parent, which is the
                         // root.
-                        cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Tag);
-                        switch (cantidadFilasNodoRaiz) {
+                        numeroSensor = System.Convert.ToInt32(e.Node.Parent.Tag);
+                        switch (numeroSensor) {
                             case 1:
                                 MyLineCurveAccX.IsVisible = e.Node.Checked;
                                 MyLineCurveAccY.IsVisible = e.Node.Checked;
@@ -112,8 +112,8 @@ namespace EntornoDesarrolloAlgoritmo {
                         }
                     } else {
                         if (e.Node.Tag == "Gyro") {
-                            cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Tag);
-                            switch (cantidadFilasNodoRaiz) {
+                            numeroSensor = System.Convert.ToInt32(e.Node.Parent.Tag);
+                            switch (numeroSensor) {
                                 case 1:
                                     MyLineCurveGyrX.IsVisible = e.Node.Checked;
                                     MyLineCurveGyrY.IsVisible = e.Node.Checked;
@@ -137,8 +137,8 @@ namespace EntornoDesarrolloAlgoritmo {
                             }
                         } else {
                             if (e.Node.Tag == "Magn") {
-                                cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Tag);
-                                switch (cantidadFilasNodoRaiz) {
+                                numeroSensor = System.Convert.ToInt32(e.Node.Parent.Tag);
+                                switch (numeroSensor) {
                                     case 1:
                                         MyLineCurveMagX.IsVisible = e.Node.Checked;
                                         MyLineCurveMagY.IsVisible = e.Node.Checked;
@@ -167,8 +167,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                 if (e.Node.Index == 0 && e.Node.Parent.Tag == "Acce") {
                                     // An axis node is two levels below the root, so the sensor
                                     // number is read from its grandparent.
-                                    cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
-                                    switch (cantidadFilasNodoRaiz) {
+                                    numeroSensor = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
+                                    switch (numeroSensor) {
                                         case 1:
                                             MyLineCurveAccX.IsVisible = e.Node.Checked;
                                             break;
@@ -184,8 +184,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                     }
                                 } else {
                                     if (e.Node.Index == 1 && e.Node.Parent.Tag == "Acce") {
-                                        cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
-                                        switch (cantidadFilasNodoRaiz) {
+                                        numeroSensor = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
+                                        switch (numeroSensor) {
                                             case 1:
                                                 MyLineCurveAccY.IsVisible = e.Node.Checked;
                                                 break;
@@ -201,8 +201,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                         }
                                     } else {
                                         if (e.Node.Index == 2 && e.Node.Parent.Tag == "Acce") {
-                                            cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
-                                            switch (cantidadFilasNodoRaiz) {
+                                            numeroSensor = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
+                                            switch (numeroSensor) {
                                                 case 1:
                                                     MyLineCurveAccZ.IsVisible = e.Node.Checked;
                                                     break;
@@ -218,8 +218,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                             }
                                         } else {
                                             if (e.Node.Index == 0 && e.Node.Parent.Tag == "Gyro") {
-                                                cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
-                                                switch (cantidadFilasNodoRaiz) {
+                                                numeroSensor = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
+                                                switch (numeroSensor) {
                                                     case 1:
                                                         MyLineCurveGyrX.IsVisible = e.Node.Checked;
                                                         break;
@@ -235,8 +235,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                                 }
                                             } else {
                                                 if (e.Node.Index == 1 && e.Node.Parent.Tag == "Gyro") {
-                                                    cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
-                                                    switch (cantidadFilasNodoRaiz) {
+                                                    numeroSensor = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
+                                                    switch (numeroSensor) {
                                                         case 1:
                                                             MyLineCurveGyrY.IsVisible = e.Node.Checked;
                                                             break;
@@ -255,8 +255,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                                     // parent's tag is none of the three groups, it falls
                                                     // through every test and changes no curve.
                                                     if (e.Node.Index == 2 && e.Node.Parent.Tag == "Gyro") {
-                                                        cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
-                                                        switch (cantidadFilasNodoRaiz) {
+                                                        numeroSensor = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
+                                                        switch (numeroSensor) {
                                                             case 1:
                                                                 MyLineCurveGyrZ.IsVisible = e.Node.Checked;
                                                                 break;
@@ -272,8 +272,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                                         }
                                                     } else {
                                                         if (e.Node.Index == 0 && e.Node.Parent.Tag == "Magn") {
-                                                            cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
-                                                            switch (cantidadFilasNodoRaiz) {
+                                                            numeroSensor = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
+                                                            switch (numeroSensor) {
                                                                 case 1:
                                                                     MyLineCurveMagX.IsVisible = e.Node.Checked;
                                                                     break;
@@ -289,8 +289,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                                             }
                                                         } else {
                                                             if (e.Node.Index == 1 && e.Node.Parent.Tag == "Magn") {
-                                                                cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
-                                                                switch (cantidadFilasNodoRaiz) {
+                                                                numeroSensor = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
+                                                                switch (numeroSensor) {
                                                                     case 1:
                                                                         MyLineCurveMagY.IsVisible = e.Node.Checked;
                                                                         break;
@@ -306,8 +306,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                                                 }
                                                             } else {
                                                                 if (e.Node.Index == 2 && e.Node.Parent.Tag == "Magn") {
-                                                                    cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
-                                                                    switch (cantidadFilasNodoRaiz) {
+                                                                    numeroSensor = System.Convert.ToInt32(e.Node.Parent.Parent.Tag);
+                                                                    switch (numeroSensor) {
                                                                         case 1:
                                                                             MyLineCurveMagZ.IsVisible = e.Node.Checked;
                                                                             break;
@@ -349,11 +349,11 @@ namespace EntornoDesarrolloAlgoritmo {
                     if (e.Node.Parent == null) {
                         // The Tag rules from the sensor branch apply here too. A null Tag gives 0
                         // and changes nothing, and a non-numeric string throws.
-                        cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Tag);
+                        numeroSensor = System.Convert.ToInt32(e.Node.Tag);
                         // Only the four quaternion curves of the chosen sensor are set here. The
                         // child cascade above takes care of any group or axis nodes below the
                         // root.
-                        switch (cantidadFilasNodoRaiz) {
+                        switch (numeroSensor) {
                             case 1:
                                 MyLineCurveCuaW.IsVisible = e.Node.Checked;
                                 MyLineCurveCuaX.IsVisible = e.Node.Checked;
@@ -385,8 +385,8 @@ namespace EntornoDesarrolloAlgoritmo {
                         // any curve is touched.
                         if (e.Node.Tag.ToString() == "Acce") {
                             // A group node's sensor number still comes from its parent, the root.
-                            cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Tag);
-                            switch (cantidadFilasNodoRaiz) {
+                            numeroSensor = System.Convert.ToInt32(e.Node.Parent.Tag);
+                            switch (numeroSensor) {
                                 case 1:
                                     MyLineCurveAccX.IsVisible = e.Node.Checked;
                                     MyLineCurveAccY.IsVisible = e.Node.Checked;
@@ -410,8 +410,8 @@ namespace EntornoDesarrolloAlgoritmo {
                             }
                         } else {
                             if (e.Node.Tag.ToString() == "Gyro") {
-                                cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Tag);
-                                switch (cantidadFilasNodoRaiz) {
+                                numeroSensor = System.Convert.ToInt32(e.Node.Parent.Tag);
+                                switch (numeroSensor) {
                                     case 1:
                                         MyLineCurveGyrX.IsVisible = e.Node.Checked;
                                         MyLineCurveGyrY.IsVisible = e.Node.Checked;
@@ -435,8 +435,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                 }
                             } else {
                                 if (e.Node.Tag.ToString() == "Magn") {
-                                    cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Tag);
-                                    switch (cantidadFilasNodoRaiz) {
+                                    numeroSensor = System.Convert.ToInt32(e.Node.Parent.Tag);
+                                    switch (numeroSensor) {
                                         case 1:
                                             MyLineCurveMagX.IsVisible = e.Node.Checked;
                                             MyLineCurveMagY.IsVisible = e.Node.Checked;
@@ -466,8 +466,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                         // Quaternion axis nodes hang directly under the root, so
                                         // the sensor number comes from the parent, not from a
                                         // grandparent as in the sensor branch.
-                                        cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Tag);
-                                        switch (cantidadFilasNodoRaiz) {
+                                        numeroSensor = System.Convert.ToInt32(e.Node.Parent.Tag);
+                                        switch (numeroSensor) {
                                             case 1:
                                                 MyLineCurveCuaW.IsVisible = e.Node.Checked;
                                                 break;
@@ -483,8 +483,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                         }
                                     } else {
                                         if (e.Node.Index == 1) {
-                                            cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Tag);
-                                            switch (cantidadFilasNodoRaiz) {
+                                            numeroSensor = System.Convert.ToInt32(e.Node.Parent.Tag);
+                                            switch (numeroSensor) {
                                                 case 1:
                                                     MyLineCurveCuaX.IsVisible = e.Node.Checked;
                                                     break;
@@ -500,8 +500,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                             }
                                         } else {
                                             if (e.Node.Index == 2) {
-                                                cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Tag);
-                                                switch (cantidadFilasNodoRaiz) {
+                                                numeroSensor = System.Convert.ToInt32(e.Node.Parent.Tag);
+                                                switch (numeroSensor) {
                                                     case 1:
                                                         MyLineCurveCuaY.IsVisible = e.Node.Checked;
                                                         break;
@@ -517,8 +517,8 @@ namespace EntornoDesarrolloAlgoritmo {
                                                 }
                                             } else {
                                                 if (e.Node.Index == 3) {
-                                                    cantidadFilasNodoRaiz = System.Convert.ToInt32(e.Node.Parent.Tag);
-                                                    switch (cantidadFilasNodoRaiz) {
+                                                    numeroSensor = System.Convert.ToInt32(e.Node.Parent.Tag);
+                                                    switch (numeroSensor) {
                                                         case 1:
                                                             MyLineCurveCuaZ.IsVisible = e.Node.Checked;
                                                             break;

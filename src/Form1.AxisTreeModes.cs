@@ -66,12 +66,12 @@ namespace EntornoDesarrolloAlgoritmo
 
                         // Children must be added in X, Y, Z order, because the Nodes[0..2] writes
                         // below rely on that position.
-                        TreeNode node11 = arbol4Acc.Nodes.Add("1", "X", 10);
-                        node11.Checked = MyLineCurveAccX4.IsVisible;
-                        node11 = arbol4Acc.Nodes.Add("1", "Y", 11);
-                        node11.Checked = MyLineCurveAccY4.IsVisible;
-                        node11 = arbol4Acc.Nodes.Add("1", "Z", 12);
-                        node11.Checked = MyLineCurveAccZ4.IsVisible;
+                        TreeNode arbol4Eje = arbol4Acc.Nodes.Add("1", "X", 10);
+                        arbol4Eje.Checked = MyLineCurveAccX4.IsVisible;
+                        arbol4Eje = arbol4Acc.Nodes.Add("1", "Y", 11);
+                        arbol4Eje.Checked = MyLineCurveAccY4.IsVisible;
+                        arbol4Eje = arbol4Acc.Nodes.Add("1", "Z", 12);
+                        arbol4Eje.Checked = MyLineCurveAccZ4.IsVisible;
 
                         // Add(key, text, imageIndex) sets only ImageIndex. Without a matching
                         // SelectedImageIndex, the icon would change to the tree's default when the
@@ -92,12 +92,12 @@ namespace EntornoDesarrolloAlgoritmo
                         { arbol4Gyr.Checked = true; }
                         else { arbol4Gyr.Checked = false; }
 
-                        node11 = arbol4Gyr.Nodes.Add("1", "X", 10);
-                        node11.Checked = MyLineCurveGyrX4.IsVisible;
-                        node11 = arbol4Gyr.Nodes.Add("1", "Y", 11);
-                        node11.Checked = MyLineCurveGyrY4.IsVisible;
-                        node11 = arbol4Gyr.Nodes.Add("1", "Z", 12);
-                        node11.Checked = MyLineCurveGyrZ4.IsVisible;
+                        arbol4Eje = arbol4Gyr.Nodes.Add("1", "X", 10);
+                        arbol4Eje.Checked = MyLineCurveGyrX4.IsVisible;
+                        arbol4Eje = arbol4Gyr.Nodes.Add("1", "Y", 11);
+                        arbol4Eje.Checked = MyLineCurveGyrY4.IsVisible;
+                        arbol4Eje = arbol4Gyr.Nodes.Add("1", "Z", 12);
+                        arbol4Eje.Checked = MyLineCurveGyrZ4.IsVisible;
 
                         arbol4Gyr.Nodes[0].ImageIndex = 10;
                         arbol4Gyr.Nodes[0].SelectedImageIndex = 10;
@@ -116,12 +116,12 @@ namespace EntornoDesarrolloAlgoritmo
                         { arbol4Magn.Checked = true; }
                         else { arbol4Magn.Checked = false; }
 
-                        node11 = arbol4Magn.Nodes.Add("1", "X", 10);
-                        node11.Checked = MyLineCurveMagX4.IsVisible;
-                        node11 = arbol4Magn.Nodes.Add("1", "Y", 11);
-                        node11.Checked = MyLineCurveMagY4.IsVisible;
-                        node11 = arbol4Magn.Nodes.Add("1", "Z", 12);
-                        node11.Checked = MyLineCurveMagZ4.IsVisible;
+                        arbol4Eje = arbol4Magn.Nodes.Add("1", "X", 10);
+                        arbol4Eje.Checked = MyLineCurveMagX4.IsVisible;
+                        arbol4Eje = arbol4Magn.Nodes.Add("1", "Y", 11);
+                        arbol4Eje.Checked = MyLineCurveMagY4.IsVisible;
+                        arbol4Eje = arbol4Magn.Nodes.Add("1", "Z", 12);
+                        arbol4Eje.Checked = MyLineCurveMagZ4.IsVisible;
 
                         arbol4Magn.Nodes[0].ImageIndex = 10;
                         arbol4Magn.Nodes[0].SelectedImageIndex = 10;
@@ -144,12 +144,12 @@ namespace EntornoDesarrolloAlgoritmo
 
                         // Unit 3 uses axis icons 7, 8 and 9. Unit n uses 3(n-1)+1 to 3n, so one
                         // colour set per unit is shared by its three sensors.
-                        TreeNode node = arbol3Acc.Nodes.Add("1", "X", 7);
-                        node.Checked = MyLineCurveAccX3.IsVisible;
-                        node = arbol3Acc.Nodes.Add("1", "Y", 8);
-                        node.Checked = MyLineCurveAccY3.IsVisible;
-                        node = arbol3Acc.Nodes.Add("1", "Z", 9);
-                        node.Checked = MyLineCurveAccZ3.IsVisible;
+                        TreeNode arbol3Eje = arbol3Acc.Nodes.Add("1", "X", 7);
+                        arbol3Eje.Checked = MyLineCurveAccX3.IsVisible;
+                        arbol3Eje = arbol3Acc.Nodes.Add("1", "Y", 8);
+                        arbol3Eje.Checked = MyLineCurveAccY3.IsVisible;
+                        arbol3Eje = arbol3Acc.Nodes.Add("1", "Z", 9);
+                        arbol3Eje.Checked = MyLineCurveAccZ3.IsVisible;
 
                         arbol3Acc.Nodes[0].ImageIndex = 7;
                         arbol3Acc.Nodes[0].SelectedImageIndex = 7;
@@ -167,12 +167,12 @@ namespace EntornoDesarrolloAlgoritmo
                         { arbol3Gyr.Checked = true; }
                         else { arbol3Gyr.Checked = false; }
 
-                        node = arbol3Gyr.Nodes.Add("1", "X", 7);
-                        node.Checked = MyLineCurveGyrX3.IsVisible;
-                        node = arbol3Gyr.Nodes.Add("1", "Y", 8);
-                        node.Checked = MyLineCurveGyrY3.IsVisible;
-                        node = arbol3Gyr.Nodes.Add("1", "Z", 9);
-                        node.Checked = MyLineCurveGyrZ3.IsVisible;
+                        arbol3Eje = arbol3Gyr.Nodes.Add("1", "X", 7);
+                        arbol3Eje.Checked = MyLineCurveGyrX3.IsVisible;
+                        arbol3Eje = arbol3Gyr.Nodes.Add("1", "Y", 8);
+                        arbol3Eje.Checked = MyLineCurveGyrY3.IsVisible;
+                        arbol3Eje = arbol3Gyr.Nodes.Add("1", "Z", 9);
+                        arbol3Eje.Checked = MyLineCurveGyrZ3.IsVisible;
 
                         arbol3Gyr.Nodes[0].ImageIndex = 7;
                         arbol3Gyr.Nodes[0].SelectedImageIndex = 7;
@@ -191,12 +191,12 @@ namespace EntornoDesarrolloAlgoritmo
                         { arbol3Magn.Checked = true; }
                         else { arbol3Magn.Checked = false; }
 
-                        node = arbol3Magn.Nodes.Add("1", "X", 7);
-                        node.Checked = MyLineCurveMagX3.IsVisible;
-                        node = arbol3Magn.Nodes.Add("1", "Y", 8);
-                        node.Checked = MyLineCurveMagY3.IsVisible;
-                        node = arbol3Magn.Nodes.Add("1", "Z", 9);
-                        node.Checked = MyLineCurveMagZ3.IsVisible;
+                        arbol3Eje = arbol3Magn.Nodes.Add("1", "X", 7);
+                        arbol3Eje.Checked = MyLineCurveMagX3.IsVisible;
+                        arbol3Eje = arbol3Magn.Nodes.Add("1", "Y", 8);
+                        arbol3Eje.Checked = MyLineCurveMagY3.IsVisible;
+                        arbol3Eje = arbol3Magn.Nodes.Add("1", "Z", 9);
+                        arbol3Eje.Checked = MyLineCurveMagZ3.IsVisible;
 
                         arbol3Magn.Nodes[0].ImageIndex = 7;
                         arbol3Magn.Nodes[0].SelectedImageIndex = 7;
@@ -217,12 +217,12 @@ namespace EntornoDesarrolloAlgoritmo
                         else { arbol2Acc.Checked = false; }
 
                         // Unit 2 uses axis icons 4, 5 and 6.
-                        TreeNode node3 = arbol2Acc.Nodes.Add("1", "X", 4);
-                        node3.Checked = MyLineCurveAccX2.IsVisible;
-                        node3 = arbol2Acc.Nodes.Add("1", "Y", 5);
-                        node3.Checked = MyLineCurveAccY2.IsVisible;
-                        node3 = arbol2Acc.Nodes.Add("1", "Z", 6);
-                        node3.Checked = MyLineCurveAccZ2.IsVisible;
+                        TreeNode arbol2Eje = arbol2Acc.Nodes.Add("1", "X", 4);
+                        arbol2Eje.Checked = MyLineCurveAccX2.IsVisible;
+                        arbol2Eje = arbol2Acc.Nodes.Add("1", "Y", 5);
+                        arbol2Eje.Checked = MyLineCurveAccY2.IsVisible;
+                        arbol2Eje = arbol2Acc.Nodes.Add("1", "Z", 6);
+                        arbol2Eje.Checked = MyLineCurveAccZ2.IsVisible;
 
                         arbol2Acc.Nodes[0].ImageIndex = 4;
                         arbol2Acc.Nodes[0].SelectedImageIndex = 4;
@@ -240,12 +240,12 @@ namespace EntornoDesarrolloAlgoritmo
                         { arbol2Gyr.Checked = true; }
                         else { arbol2Gyr.Checked = false; }
 
-                        node3 = arbol2Gyr.Nodes.Add("1", "X", 4);
-                        node3.Checked = MyLineCurveGyrX2.IsVisible;
-                        node3 = arbol2Gyr.Nodes.Add("1", "Y", 5);
-                        node3.Checked = MyLineCurveGyrY2.IsVisible;
-                        node3 = arbol2Gyr.Nodes.Add("1", "Z", 6);
-                        node3.Checked = MyLineCurveGyrZ2.IsVisible;
+                        arbol2Eje = arbol2Gyr.Nodes.Add("1", "X", 4);
+                        arbol2Eje.Checked = MyLineCurveGyrX2.IsVisible;
+                        arbol2Eje = arbol2Gyr.Nodes.Add("1", "Y", 5);
+                        arbol2Eje.Checked = MyLineCurveGyrY2.IsVisible;
+                        arbol2Eje = arbol2Gyr.Nodes.Add("1", "Z", 6);
+                        arbol2Eje.Checked = MyLineCurveGyrZ2.IsVisible;
 
                         arbol2Gyr.Nodes[0].ImageIndex = 4;
                         arbol2Gyr.Nodes[0].SelectedImageIndex = 4;
@@ -264,12 +264,12 @@ namespace EntornoDesarrolloAlgoritmo
                         { arbol2Magn.Checked = true; }
                         else { arbol2Magn.Checked = false; }
 
-                        node3 = arbol2Magn.Nodes.Add("1", "X", 4);
-                        node3.Checked = MyLineCurveMagX2.IsVisible;
-                        node3 = arbol2Magn.Nodes.Add("1", "Y", 5);
-                        node3.Checked = MyLineCurveMagY2.IsVisible;
-                        node3 = arbol2Magn.Nodes.Add("1", "Z", 6);
-                        node3.Checked = MyLineCurveMagZ2.IsVisible;
+                        arbol2Eje = arbol2Magn.Nodes.Add("1", "X", 4);
+                        arbol2Eje.Checked = MyLineCurveMagX2.IsVisible;
+                        arbol2Eje = arbol2Magn.Nodes.Add("1", "Y", 5);
+                        arbol2Eje.Checked = MyLineCurveMagY2.IsVisible;
+                        arbol2Eje = arbol2Magn.Nodes.Add("1", "Z", 6);
+                        arbol2Eje.Checked = MyLineCurveMagZ2.IsVisible;
 
                         arbol2Magn.Nodes[0].ImageIndex = 4;
                         arbol2Magn.Nodes[0].SelectedImageIndex = 4;
@@ -290,12 +290,12 @@ namespace EntornoDesarrolloAlgoritmo
                         else { arbolAcc.Checked = false; }
 
                         // Unit 1 uses axis icons 1, 2 and 3.
-                        TreeNode node2 = arbolAcc.Nodes.Add("1", "X", 1);
-                        node2.Checked = MyLineCurveAccX.IsVisible;
-                        node2 = arbolAcc.Nodes.Add("1", "Y", 2);
-                        node2.Checked = MyLineCurveAccY.IsVisible;
-                        node2 = arbolAcc.Nodes.Add("1", "Z", 3);
-                        node2.Checked = MyLineCurveAccZ.IsVisible;
+                        TreeNode arbolEje = arbolAcc.Nodes.Add("1", "X", 1);
+                        arbolEje.Checked = MyLineCurveAccX.IsVisible;
+                        arbolEje = arbolAcc.Nodes.Add("1", "Y", 2);
+                        arbolEje.Checked = MyLineCurveAccY.IsVisible;
+                        arbolEje = arbolAcc.Nodes.Add("1", "Z", 3);
+                        arbolEje.Checked = MyLineCurveAccZ.IsVisible;
 
                         arbolAcc.Nodes[0].ImageIndex = 1;
                         arbolAcc.Nodes[0].SelectedImageIndex = 1;
@@ -313,12 +313,12 @@ namespace EntornoDesarrolloAlgoritmo
                         { arbolGyr.Checked = true; }
                         else { arbolGyr.Checked = false; }
 
-                        node2 = arbolGyr.Nodes.Add("1", "X", 1);
-                        node2.Checked = MyLineCurveGyrX.IsVisible;
-                        node2 = arbolGyr.Nodes.Add("1", "Y", 2);
-                        node2.Checked = MyLineCurveGyrY.IsVisible;
-                        node2 = arbolGyr.Nodes.Add("1", "Z", 3);
-                        node2.Checked = MyLineCurveGyrZ.IsVisible;
+                        arbolEje = arbolGyr.Nodes.Add("1", "X", 1);
+                        arbolEje.Checked = MyLineCurveGyrX.IsVisible;
+                        arbolEje = arbolGyr.Nodes.Add("1", "Y", 2);
+                        arbolEje.Checked = MyLineCurveGyrY.IsVisible;
+                        arbolEje = arbolGyr.Nodes.Add("1", "Z", 3);
+                        arbolEje.Checked = MyLineCurveGyrZ.IsVisible;
 
                         arbolGyr.Nodes[0].ImageIndex = 1;
                         arbolGyr.Nodes[0].SelectedImageIndex = 1;
@@ -337,12 +337,12 @@ namespace EntornoDesarrolloAlgoritmo
                         { arbolMagn.Checked = true; }
                         else { arbolMagn.Checked = false; }
 
-                        node2 = arbolMagn.Nodes.Add("1", "X", 1);
-                        node2.Checked = MyLineCurveMagX.IsVisible;
-                        node2 = arbolMagn.Nodes.Add("1", "Y", 2);
-                        node2.Checked = MyLineCurveMagY.IsVisible;
-                        node2 = arbolMagn.Nodes.Add("1", "Z", 3);
-                        node2.Checked = MyLineCurveMagZ.IsVisible;
+                        arbolEje = arbolMagn.Nodes.Add("1", "X", 1);
+                        arbolEje.Checked = MyLineCurveMagX.IsVisible;
+                        arbolEje = arbolMagn.Nodes.Add("1", "Y", 2);
+                        arbolEje.Checked = MyLineCurveMagY.IsVisible;
+                        arbolEje = arbolMagn.Nodes.Add("1", "Z", 3);
+                        arbolEje.Checked = MyLineCurveMagZ.IsVisible;
 
                         arbolMagn.Nodes[0].ImageIndex = 1;
                         arbolMagn.Nodes[0].SelectedImageIndex = 1;

@@ -319,7 +319,7 @@ using OpenTK;
 			// Cubo en vivo en 3D:
             if (Cubo3Dabierto && !c.Cerrado() && c.SensorSeleccionado() == 3)
             {
-                float SumaY2, SumaX2, SumaZ2;
+                float SumaY3, SumaX3, SumaZ3;
                 // Updates the cube only when unit 3 is the one selected, using the same axis swap
                 // and matrix as IMU 2.
                 for (int i = 0; i < 8; i++)
@@ -329,12 +329,12 @@ using OpenTK;
                     vector[1] = pos.X;
                     vector[2] = pos.Z;
 
-                    SumaY2 = vector[0] * DatosAux[0] + vector[1] * DatosAux[3] + vector[2] * DatosAux[6];
-                    SumaX2 = vector[0] * DatosAux[1] + vector[1] * DatosAux[4] + vector[2] * DatosAux[7];
-                    SumaZ2 = vector[0] * DatosAux[2] + vector[1] * DatosAux[5] + vector[2] * DatosAux[8];
+                    SumaY3 = vector[0] * DatosAux[0] + vector[1] * DatosAux[3] + vector[2] * DatosAux[6];
+                    SumaX3 = vector[0] * DatosAux[1] + vector[1] * DatosAux[4] + vector[2] * DatosAux[7];
+                    SumaZ3 = vector[0] * DatosAux[2] + vector[1] * DatosAux[5] + vector[2] * DatosAux[8];
 
-                    Vector3 Datos2 = new Vector3((float)SumaX2, (float)SumaY2, (float)SumaZ2);
-                    MyVertices1[i] = Datos2;
+                    Vector3 Datos3 = new Vector3((float)SumaX3, (float)SumaY3, (float)SumaZ3);
+                    MyVertices1[i] = Datos3;
                 }
             }
 
@@ -466,7 +466,7 @@ using OpenTK;
             // Cubo en vivo en 3D:
             if (Cubo3Dabierto && !c.Cerrado() && c.SensorSeleccionado() == 4)
             {
-                float SumaY2, SumaX2, SumaZ2;
+                float SumaY4, SumaX4, SumaZ4;
                 // Updates the cube only when unit 4 is the one selected, using the same axis swap
                 // and matrix as IMU 2.
                 for (int i = 0; i < 8; i++)
@@ -476,12 +476,12 @@ using OpenTK;
                     vector[1] = pos.X;
                     vector[2] = pos.Z;
 
-                    SumaY2 = vector[0] * DatosAux[0] + vector[1] * DatosAux[3] + vector[2] * DatosAux[6];
-                    SumaX2 = vector[0] * DatosAux[1] + vector[1] * DatosAux[4] + vector[2] * DatosAux[7];
-                    SumaZ2 = vector[0] * DatosAux[2] + vector[1] * DatosAux[5] + vector[2] * DatosAux[8];
+                    SumaY4 = vector[0] * DatosAux[0] + vector[1] * DatosAux[3] + vector[2] * DatosAux[6];
+                    SumaX4 = vector[0] * DatosAux[1] + vector[1] * DatosAux[4] + vector[2] * DatosAux[7];
+                    SumaZ4 = vector[0] * DatosAux[2] + vector[1] * DatosAux[5] + vector[2] * DatosAux[8];
 
-                    Vector3 Datos2 = new Vector3((float)SumaX2, (float)SumaY2, (float)SumaZ2);
-                    MyVertices1[i] = Datos2;
+                    Vector3 Datos4 = new Vector3((float)SumaX4, (float)SumaY4, (float)SumaZ4);
+                    MyVertices1[i] = Datos4;
                 }
             }
 

@@ -295,7 +295,7 @@ namespace EntornoDesarrolloAlgoritmo
         public FUNCTION_RESULT StartCuaternioF4IMU()
         {
             //--
-            byte aux = 0x42;
+            byte packet_type = 0x42;
             //--
 
             try
@@ -306,48 +306,48 @@ namespace EntornoDesarrolloAlgoritmo
                 switch (imus)
                 {
                     //--__________________________1 IMU_______________________--//
-                    case (int)0x01:
+                    case 0x01:
                         // Convert.ToByte rounds a fractional rate to the nearest integer, ties to
                         // even, and throws OverflowException below 0 or above 255. That exception
                         // leads to FunctionAbort before any sensor is configured.
                         ConfigIMU1(Convert.ToByte(numericUpDown_Frec.Value));
                         // The start packet length is the same packet_lenghtCuaternioF that the
                         // extended capture handlers wait for.
-                        StartIMU1(aux, packet_lenghtCuaternioF);
+                        StartIMU1(packet_type, packet_lenghtCuaternioF);
 
                         break;
 
                     //--------------------2 IMU_________________________//
-                    case (int)0x02:
+                    case 0x02:
                         ConfigIMU1(Convert.ToByte(numericUpDown_Frec.Value));
                         ConfigIMU2(Convert.ToByte(numericUpDown_Frec.Value));
 
-                        StartIMU1(aux, packet_lenghtCuaternioF);
-                        StartIMU2(aux, packet_lenghtCuaternioF);
+                        StartIMU1(packet_type, packet_lenghtCuaternioF);
+                        StartIMU2(packet_type, packet_lenghtCuaternioF);
                         break;
 
                     //-----------------3 IMU_________________________//
-                    case (int)0x03:
+                    case 0x03:
                         ConfigIMU1(Convert.ToByte(numericUpDown_Frec.Value));
                         ConfigIMU2(Convert.ToByte(numericUpDown_Frec.Value));
                         ConfigIMU3(Convert.ToByte(numericUpDown_Frec.Value));
 
-                        StartIMU1(aux, packet_lenghtCuaternioF);
-                        StartIMU2(aux, packet_lenghtCuaternioF);
-                        StartIMU3(aux, packet_lenghtCuaternioF);
+                        StartIMU1(packet_type, packet_lenghtCuaternioF);
+                        StartIMU2(packet_type, packet_lenghtCuaternioF);
+                        StartIMU3(packet_type, packet_lenghtCuaternioF);
                         break;
 
                     //--------------------- 4 IMU_______________________-//
-                    case (int)0x04:
+                    case 0x04:
                         ConfigIMU1(Convert.ToByte(numericUpDown_Frec.Value));
                         ConfigIMU2(Convert.ToByte(numericUpDown_Frec.Value));
                         ConfigIMU3(Convert.ToByte(numericUpDown_Frec.Value));
                         ConfigIMU4(Convert.ToByte(numericUpDown_Frec.Value));
 
-                        StartIMU1(aux, packet_lenghtCuaternioF);
-                        StartIMU2(aux, packet_lenghtCuaternioF);
-                        StartIMU3(aux, packet_lenghtCuaternioF);
-                        StartIMU4(aux, packet_lenghtCuaternioF);
+                        StartIMU1(packet_type, packet_lenghtCuaternioF);
+                        StartIMU2(packet_type, packet_lenghtCuaternioF);
+                        StartIMU3(packet_type, packet_lenghtCuaternioF);
+                        StartIMU4(packet_type, packet_lenghtCuaternioF);
                         break;
                 }
                 //-----------------------//

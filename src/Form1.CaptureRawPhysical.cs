@@ -19,7 +19,7 @@ namespace EntornoDesarrolloAlgoritmo
 		/// and element 0 is read back. Equal values are fine and one of them is returned. Example:
 		/// (7, 3, 9, 3) sorts to 3, 3, 7, 9 and returns 3.
 		/// </summary>
-		public int mayor( int a, int b, int c, int d)
+		public int menor( int a, int b, int c, int d)
     {
 
         ArrayList vector = new ArrayList();
@@ -95,7 +95,7 @@ namespace EntornoDesarrolloAlgoritmo
         public FUNCTION_RESULT StartIMU1(byte modo, int tamaño)
         {
 
-            byte[] modeBytea = new byte[1];
+            byte[] modeByte = new byte[1];
 
             try
             {
@@ -104,8 +104,8 @@ namespace EntornoDesarrolloAlgoritmo
                 // written.
                 _serialPort.DiscardInBuffer();
                 _serialPort.DiscardOutBuffer();
-                modeBytea[0] = modo;
-                _serialPort.Write(modeBytea, 0, 1); //ENVIA EL TIPO DE TRAMA AL IMU
+                modeByte[0] = modo;
+                _serialPort.Write(modeByte, 0, 1); //ENVIA EL TIPO DE TRAMA AL IMU
                 _serialPort.ReceivedBytesThreshold = tamaño;
 
                 // The mode byte must match the layout the attached handler parses. A mode not
@@ -201,14 +201,14 @@ namespace EntornoDesarrolloAlgoritmo
         public FUNCTION_RESULT StartIMU2(byte modo, int tamaño)
         {
 
-            byte[] modeBytea = new byte[1];
+            byte[] modeByte = new byte[1];
 
             try
             {
                 _serialPort2.DiscardInBuffer();
                 _serialPort2.DiscardOutBuffer();
-                modeBytea[0] = modo;
-                _serialPort2.Write(modeBytea, 0, 1); //ENVIA EL TIPO DE TRAMA AL IMU
+                modeByte[0] = modo;
+                _serialPort2.Write(modeByte, 0, 1); //ENVIA EL TIPO DE TRAMA AL IMU
                 _serialPort2.ReceivedBytesThreshold = tamaño;
 
                 if (modo == 0x44)
@@ -291,14 +291,14 @@ namespace EntornoDesarrolloAlgoritmo
         /// </summary>
         public FUNCTION_RESULT StartIMU3(byte modo, int tamaño)
         {
-            byte[] modeBytea = new byte[1];
+            byte[] modeByte = new byte[1];
 
             try
             {
                 _serialPort3.DiscardInBuffer();
                 _serialPort3.DiscardOutBuffer();
-                modeBytea[0] = modo;
-                _serialPort3.Write(modeBytea, 0, 1); //ENVIA EL TIPO DE TRAMA AL IMU
+                modeByte[0] = modo;
+                _serialPort3.Write(modeByte, 0, 1); //ENVIA EL TIPO DE TRAMA AL IMU
                 _serialPort3.ReceivedBytesThreshold = tamaño;
 
                 if (modo == 0x44)
@@ -381,14 +381,14 @@ namespace EntornoDesarrolloAlgoritmo
         public FUNCTION_RESULT StartIMU4(byte modo, int tamaño)
         {
 
-            byte[] modeBytea = new byte[1];
+            byte[] modeByte = new byte[1];
 
             try
             {
                 _serialPort4.DiscardInBuffer();
                 _serialPort4.DiscardOutBuffer();
-                modeBytea[0] = modo;
-                _serialPort4.Write(modeBytea, 0, 1); //ENVIA EL TIPO DE TRAMA AL IMU
+                modeByte[0] = modo;
+                _serialPort4.Write(modeByte, 0, 1); //ENVIA EL TIPO DE TRAMA AL IMU
                 _serialPort4.ReceivedBytesThreshold = tamaño;
 
                 if (modo == 0x44)

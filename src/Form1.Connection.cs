@@ -429,14 +429,14 @@ namespace EntornoDesarrolloAlgoritmo
         /// check in the Connect methods comes first, so this is called only after the sensor has
         /// answered.
         /// </summary>
-        public string Seriales(SerialPort c)
+        public string Seriales(SerialPort puerto)
         {
             String cadena;
             Char[] letras = new Char[20];
             byte[] config = new Byte[1 * 20];
 
             config[0] = 118; //ASCII 'v'
-            c.Write(config, 0, 1);
+            puerto.Write(config, 0, 1);
 
             // Each Read waits up to ReadTimeout for the rest of the 20 characters and throws
             // TimeoutException when they do not come, which the Connect methods catch.
@@ -444,7 +444,7 @@ namespace EntornoDesarrolloAlgoritmo
             do
             {
                 // The bytes are turned into characters using the port's Encoding.
-                leidos += c.Read(letras, leidos, 20 - leidos);
+                leidos += puerto.Read(letras, leidos, 20 - leidos);
             } while (leidos < 20);
             cadena = new String(letras);
 
@@ -645,10 +645,10 @@ namespace EntornoDesarrolloAlgoritmo
                 _serialPort3.Close();
                 _serialPort3.Open();
                 byte[] resp = new Byte[1 * 1];
-                byte[] reloj = new Byte[1 * 1];
+                byte[] cadena = new Byte[1 * 1];
 
-                reloj[0] = 99; //ASCII 'c'
-                _serialPort3.Write(reloj, 0, 1);
+                cadena[0] = 99; //ASCII 'c'
+                _serialPort3.Write(cadena, 0, 1);
 
                 //Creo que no hace falta que pongamos un buffer delante, 
                 //porque sólo comprobamos al principio de la conexión,como
@@ -715,10 +715,10 @@ namespace EntornoDesarrolloAlgoritmo
                 _serialPort4.Close();
                 _serialPort4.Open();
                 byte[] resp = new Byte[1 * 1];
-                byte[] reloj = new Byte[1 * 1];
+                byte[] cadena = new Byte[1 * 1];
 
-                reloj[0] = 99; //ASCII 'c'
-                _serialPort4.Write(reloj, 0, 1);
+                cadena[0] = 99; //ASCII 'c'
+                _serialPort4.Write(cadena, 0, 1);
 
                 //Creo que no hace falta que pongamos un buffer delante,
                 //porque sólo comprobamos al principio de la conexión,como

@@ -21,7 +21,7 @@ namespace EntornoDesarrolloAlgoritmo
                 // 1 means the charts are enabled and redrawn on each pass of the capture loop, and
                 // 0 means they are left idle because a gauge window is open. It starts at 1 so the
                 // charts redraw from the first pass.
-                int deshabiltiar_graficos_aux = 1;
+                int graficos_habilitados_aux = 1;
                 //Reiniciar contadores y listas
                 SSAux = 0;
                 MMAux = 0;
@@ -726,7 +726,7 @@ namespace EntornoDesarrolloAlgoritmo
                     System.Windows.Forms.Application.DoEvents();
 
                     //Incrementar Contador
-                    mayor(NumFrames, NumFrames2, NumFrames3, NumFrames4);
+                    menor(NumFrames, NumFrames2, NumFrames3, NumFrames4);
 
                     // The elapsed time is shown without zero padding. For example, one minute and
                     // five seconds reads 0:1:5.
@@ -953,14 +953,14 @@ namespace EntornoDesarrolloAlgoritmo
                         zedGraphControl_Acc.Enabled = false;
                         zedGraphControl_Gyr.Enabled = false;
                         zedGraphControl_Mag.Enabled = false;
-                        deshabiltiar_graficos_aux = 0;
+                        graficos_habilitados_aux = 0;
                     }
                     else
                     {
                         zedGraphControl_Acc.Enabled = true;
                         zedGraphControl_Gyr.Enabled = true;
                         zedGraphControl_Mag.Enabled = true;
-                        deshabiltiar_graficos_aux = 1;
+                        graficos_habilitados_aux = 1;
                     }
 
                     //Actualizar ejes
@@ -993,7 +993,7 @@ namespace EntornoDesarrolloAlgoritmo
                     {
                     }
                     //Actualizar grafico
-                    if (deshabiltiar_graficos_aux == 1)
+                    if (graficos_habilitados_aux == 1)
                     {
                         // Invalidate only queues a repaint. The chart is painted when messages are
                         // next pumped.
