@@ -15,7 +15,7 @@ namespace EntornoDesarrolloAlgoritmo {
             // Setting Checked on a child raises AfterCheck again for that child. The cascade
             // therefore walks the whole subtree, and each descendant's own curves are updated by
             // its own nested call before this call carries on.
-            for (int i = 0; i < (e.Node.Nodes).Count; i++) {
+            for (int i = 0; i < e.Node.Nodes.Count; i++) {
                 e.Node.Nodes[i].Checked = e.Node.Checked;
             }
             // The tree's layout depends on option. Below 4, axis nodes sit two levels under the

@@ -114,8 +114,7 @@ namespace EntornoDesarrolloAlgoritmo
                             zz = medida[0] * medidas[2] + medida[1] * medidas[5] + medida[2] * medidas[8];
 
                             // Actualizamos los vértices para el cubo 3D
-                            OpenTK.Vector3 v1 = new OpenTK.Vector3(xx, yy, zz);
-                            MyVertices1[i] = v1;
+                            MyVertices1[i] = new OpenTK.Vector3(xx, yy, zz);
                         }
                     }
                 }
@@ -185,8 +184,7 @@ namespace EntornoDesarrolloAlgoritmo
                             zz = medida[0] * medidas[2] + medida[1] * medidas[5] + medida[2] * medidas[8];
 
                             // Actualizamos los vértices para el cubo 3D
-                            OpenTK.Vector3 v1 = new OpenTK.Vector3(xx, yy, zz);
-                            MyVertices1[i] = v1;
+                            MyVertices1[i] = new OpenTK.Vector3(xx, yy, zz);
                         }
                     }
                 }
@@ -270,8 +268,7 @@ namespace EntornoDesarrolloAlgoritmo
                             zz = medida[0] * medidas[2] + medida[1] * medidas[5] + medida[2] * medidas[8];
 
                             // Actualizamos los vértices para el cubo 3D
-                            OpenTK.Vector3 v1 = new OpenTK.Vector3(xx, yy, zz);
-                            MyVertices1[i] = v1;
+                            MyVertices1[i] = new OpenTK.Vector3(xx, yy, zz);
                         }
                     }
                 }
@@ -337,8 +334,7 @@ namespace EntornoDesarrolloAlgoritmo
                             zz = medida[0] * medidas[2] + medida[1] * medidas[5] + medida[2] * medidas[8];
 
                             // Actualizamos los vértices para el cubo 3D
-                            OpenTK.Vector3 v1 = new OpenTK.Vector3(xx, yy, zz);
-                            MyVertices1[i] = v1;
+                            MyVertices1[i] = new OpenTK.Vector3(xx, yy, zz);
                         }
                     }
                 }
@@ -492,8 +488,7 @@ namespace EntornoDesarrolloAlgoritmo
                             zz = medida[0] * medidas[2] + medida[1] * medidas[5] + medida[2] * medidas[8];
 
                             // Actualizamos los vértices para el cubo 3D
-                            OpenTK.Vector3 v1 = new OpenTK.Vector3(xx, yy, zz);
-                            MyVertices1[i] = v1;
+                            MyVertices1[i] = new OpenTK.Vector3(xx, yy, zz);
                         }
                     }
                 }
@@ -558,8 +553,7 @@ namespace EntornoDesarrolloAlgoritmo
                             zz = medida[0] * medidas[2] + medida[1] * medidas[5] + medida[2] * medidas[8];
 
                             // Actualizamos los vértices para el cubo 3D
-                            OpenTK.Vector3 v1 = new OpenTK.Vector3(xx, yy, zz);
-                            MyVertices1[i] = v1;
+                            MyVertices1[i] = new OpenTK.Vector3(xx, yy, zz);
                         }
                     }
                 }
@@ -845,8 +839,7 @@ namespace EntornoDesarrolloAlgoritmo
                         zz = medida[0] * medidas[2] + medida[1] * medidas[5] + medida[2] * medidas[8];
 
                         // Actualizamos los vértices para el cubo 3D
-                        OpenTK.Vector3 v1 = new OpenTK.Vector3(xx, yy, zz);
-                        MyVertices1[i] = v1;
+                        MyVertices1[i] = new OpenTK.Vector3(xx, yy, zz);
                     }
                 }
             }
@@ -973,8 +966,7 @@ namespace EntornoDesarrolloAlgoritmo
                         xx = medida[0] * medidas[1] + medida[1] * medidas[4] + medida[2] * medidas[7];
                         zz = medida[0] * medidas[2] + medida[1] * medidas[5] + medida[2] * medidas[8];
 
-                        OpenTK.Vector3 v1 = new OpenTK.Vector3(xx, yy, zz);
-                        MyVertices1[i] = v1;
+                        MyVertices1[i] = new OpenTK.Vector3(xx, yy, zz);
                     }
                 }
             }

@@ -185,10 +185,9 @@ using OpenTK;
                     SumaX2 = vector[0] * DatosAux[1] + vector[1] * DatosAux[4] + vector[2] * DatosAux[7];
                     SumaZ2 = vector[0] * DatosAux[2] + vector[1] * DatosAux[5] + vector[2] * DatosAux[8];
 
-                    Vector3 Datos2 = new Vector3((float)SumaX2, (float)SumaY2, (float)SumaZ2);
                     // MyVertices1 is shared by all units, so the cube shows whichever selected
                     // unit wrote last.
-                    MyVertices1[i] = Datos2;
+                    MyVertices1[i] = new Vector3(SumaX2, SumaY2, SumaZ2);
                 }
             }
 
@@ -333,8 +332,7 @@ using OpenTK;
                     SumaX3 = vector[0] * DatosAux[1] + vector[1] * DatosAux[4] + vector[2] * DatosAux[7];
                     SumaZ3 = vector[0] * DatosAux[2] + vector[1] * DatosAux[5] + vector[2] * DatosAux[8];
 
-                    Vector3 Datos3 = new Vector3((float)SumaX3, (float)SumaY3, (float)SumaZ3);
-                    MyVertices1[i] = Datos3;
+                    MyVertices1[i] = new Vector3(SumaX3, SumaY3, SumaZ3);
                 }
             }
 
@@ -480,8 +478,7 @@ using OpenTK;
                     SumaX4 = vector[0] * DatosAux[1] + vector[1] * DatosAux[4] + vector[2] * DatosAux[7];
                     SumaZ4 = vector[0] * DatosAux[2] + vector[1] * DatosAux[5] + vector[2] * DatosAux[8];
 
-                    Vector3 Datos4 = new Vector3((float)SumaX4, (float)SumaY4, (float)SumaZ4);
-                    MyVertices1[i] = Datos4;
+                    MyVertices1[i] = new Vector3(SumaX4, SumaY4, SumaZ4);
                 }
             }
 
@@ -730,8 +727,7 @@ using OpenTK;
                     SumaX = (double)vector[0] * Rxx[1] + (double)vector[1] * Rxx[4] + (double)vector[2] * Rxx[7];
                     SumaZ = (double)vector[0] * Rxx[2] + (double)vector[1] * Rxx[5] + (double)vector[2] * Rxx[8];
 
-                    Vector3 Datos = new Vector3((float)SumaX, (float)SumaY, (float)SumaZ);
-                    MyVertices1[m] = Datos;
+                    MyVertices1[m] = new Vector3((float)SumaX, (float)SumaY, (float)SumaZ);
                 }
             }
         }
@@ -869,8 +865,7 @@ using OpenTK;
                     SumaX = (double)vector[0] * Rxx[1] + (double)vector[1] * Rxx[4] + (double)vector[2] * Rxx[7];
                     SumaZ = (double)vector[0] * Rxx[2] + (double)vector[1] * Rxx[5] + (double)vector[2] * Rxx[8];
 
-                    Vector3 Datos = new Vector3((float)SumaX, (float)SumaY, (float)SumaZ);
-                    MyVertices1[m] = Datos;
+                    MyVertices1[m] = new Vector3((float)SumaX, (float)SumaY, (float)SumaZ);
                 }
             }
         }

@@ -107,8 +107,7 @@ namespace EntornoDesarrolloAlgoritmo
                     X = punto1[0] * rotacion_normalizada[1] + punto1[1] * rotacion_normalizada[4] + punto1[2] * rotacion_normalizada[7];
                     Z = punto1[0] * rotacion_normalizada[2] + punto1[1] * rotacion_normalizada[5] + punto1[2] * rotacion_normalizada[8];
 
-                    Vector3 myVertice1 = new Vector3(X, Y, Z);
-                    MyVertices1[j] = myVertice1;
+                    MyVertices1[j] = new Vector3(X, Y, Z);
                 }
             }
             #endregion
@@ -122,10 +121,9 @@ namespace EntornoDesarrolloAlgoritmo
             {
                 // This waits on the serial port's event thread until a whole packet is buffered.
                 // The loop has no timeout and exits only once enough bytes have arrived.
-                int valueToRead = packet_lenghtCuaternio;
 
                 //-------------------------//
-                while (_serialPort4.BytesToRead < valueToRead)
+                while (_serialPort4.BytesToRead < packet_lenghtCuaternio)
                 {
                     //--
                 }
@@ -285,8 +283,7 @@ namespace EntornoDesarrolloAlgoritmo
                     X = punto1[0] * rotacion_normalizada[1] + punto1[1] * rotacion_normalizada[4] + punto1[2] * rotacion_normalizada[7];
                     Z = punto1[0] * rotacion_normalizada[2] + punto1[1] * rotacion_normalizada[5] + punto1[2] * rotacion_normalizada[8];
 
-                    Vector3 myVertice1 = new Vector3(X, Y, Z);
-                    MyVertices1[j] = myVertice1;
+                    MyVertices1[j] = new Vector3(X, Y, Z);
                 }
             }
             #endregion           
@@ -372,10 +369,9 @@ namespace EntornoDesarrolloAlgoritmo
                 iniciales = false;
                 // The extended packet holds 14 floats of 4 bytes each, so packet_lenghtCuaternioF
                 // and the buffer need at least 56 bytes; offset 52 is the last one read.
-                int valueToRead = packet_lenghtCuaternioF;
 
                 //-------------------------//
-                while (_serialPort.BytesToRead < valueToRead)
+                while (_serialPort.BytesToRead < packet_lenghtCuaternioF)
                 {
                     //--
                 }
@@ -506,7 +502,7 @@ namespace EntornoDesarrolloAlgoritmo
 
             //
             #region TIMER DE LA RECEPCION
-            if ((((decimal)NumFrames) % numericUpDown_Frec.Value) == 0)
+            if ((NumFrames % numericUpDown_Frec.Value) == 0)
             {
                 // One second is counted each time NumFrames reaches a multiple of
                 // numericUpDown_Frec, so Frec frames count as one second. At Frec = 50, frames 50,
@@ -579,8 +575,7 @@ namespace EntornoDesarrolloAlgoritmo
                     X = punto1[0] * rotacion_normalizada[1] + punto1[1] * rotacion_normalizada[4] + punto1[2] * rotacion_normalizada[7];
                     Z = punto1[0] * rotacion_normalizada[2] + punto1[1] * rotacion_normalizada[5] + punto1[2] * rotacion_normalizada[8];
 
-                    Vector3 myVertice1 = new Vector3(X, Y, Z);
-                    MyVertices1[j] = myVertice1;
+                    MyVertices1[j] = new Vector3(X, Y, Z);
                 }
             }
             #endregion       
@@ -593,10 +588,9 @@ namespace EntornoDesarrolloAlgoritmo
             try
             {
                 // The extended packet needs at least 56 bytes, and the wait has no timeout.
-                int valueToRead = packet_lenghtCuaternioF;
 
                 //-------------------------//
-                while (_serialPort2.BytesToRead < valueToRead)
+                while (_serialPort2.BytesToRead < packet_lenghtCuaternioF)
                 {
                     //--
                 }
@@ -754,8 +748,7 @@ namespace EntornoDesarrolloAlgoritmo
                     X = punto1[0] * rotacion_normalizada[1] + punto1[1] * rotacion_normalizada[4] + punto1[2] * rotacion_normalizada[7];
                     Z = punto1[0] * rotacion_normalizada[2] + punto1[1] * rotacion_normalizada[5] + punto1[2] * rotacion_normalizada[8];
 
-                    Vector3 myVertice1 = new Vector3(X, Y, Z);
-                    MyVertices1[j] = myVertice1;
+                    MyVertices1[j] = new Vector3(X, Y, Z);
                 }
             }
             #endregion       
@@ -767,10 +760,9 @@ namespace EntornoDesarrolloAlgoritmo
             try
             {
                 // The extended packet needs at least 56 bytes, and the wait has no timeout.
-                int valueToRead = packet_lenghtCuaternioF;
 
                 //-------------------------//
-                while (_serialPort3.BytesToRead < valueToRead)
+                while (_serialPort3.BytesToRead < packet_lenghtCuaternioF)
                 {
                     //--
                 }
@@ -927,8 +919,7 @@ namespace EntornoDesarrolloAlgoritmo
                     X = punto1[0] * rotacion_normalizada[1] + punto1[1] * rotacion_normalizada[4] + punto1[2] * rotacion_normalizada[7];
                     Z = punto1[0] * rotacion_normalizada[2] + punto1[1] * rotacion_normalizada[5] + punto1[2] * rotacion_normalizada[8];
 
-                    Vector3 myVertice1 = new Vector3(X, Y, Z);
-                    MyVertices1[j] = myVertice1;
+                    MyVertices1[j] = new Vector3(X, Y, Z);
                 }
             }
             #endregion            
@@ -940,10 +931,9 @@ namespace EntornoDesarrolloAlgoritmo
             try
             {
                 // The extended packet needs at least 56 bytes, and the wait has no timeout.
-                int valueToRead = packet_lenghtCuaternioF;
 
                 //-------------------------//
-                while (_serialPort4.BytesToRead < valueToRead)
+                while (_serialPort4.BytesToRead < packet_lenghtCuaternioF)
                 {
                     //--
                 }

@@ -31,9 +31,7 @@ namespace EntornoDesarrolloAlgoritmo
 
         vector.Sort();
 
-        int primero = Convert.ToInt32(vector[0]);
-      
-        return(primero);
+        return Convert.ToInt32(vector[0]);
     }
         /// <summary>
         /// Runs a three-command handshake on _serialPort: frequency, magnetometer, zero. Each

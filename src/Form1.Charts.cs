@@ -23,19 +23,19 @@ namespace EntornoDesarrolloAlgoritmo
 
             // The legend stays hidden, so colour alone tells the curves apart. X, Y and Z keep
             // red, green and blue on every pane.
-            MyLineCurveAccX = MyPaneAcc.AddCurve("X", (IPointList)MyListAccX,
+            MyLineCurveAccX = MyPaneAcc.AddCurve("X", MyListAccX,
                                 Color.FromArgb(255, 0, 0), SymbolType.None);
             // IsOptimizedDraw lets ZedGraph skip points that land on the same pixel, which keeps
             // repaints cheap on long lists. Symbols are off, so only the line is drawn.
             MyLineCurveAccX.Line.IsOptimizedDraw = true;
             MyLineCurveAccX.Symbol.IsVisible = false;
 
-            MyLineCurveAccY = MyPaneAcc.AddCurve("Y", (IPointList)MyListAccY,
+            MyLineCurveAccY = MyPaneAcc.AddCurve("Y", MyListAccY,
                                 Color.FromArgb(0, 255, 0), SymbolType.None);
             MyLineCurveAccY.Line.IsOptimizedDraw = true;
             MyLineCurveAccY.Symbol.IsVisible = false;
 
-            MyLineCurveAccZ = MyPaneAcc.AddCurve("Z", (IPointList)MyListAccZ,
+            MyLineCurveAccZ = MyPaneAcc.AddCurve("Z", MyListAccZ,
                                 Color.FromArgb(0, 0, 255), SymbolType.None);
             MyLineCurveAccZ.Line.IsOptimizedDraw = true;
             MyLineCurveAccZ.Symbol.IsVisible = false;
@@ -99,17 +99,17 @@ namespace EntornoDesarrolloAlgoritmo
         {
             MyPaneGyr = zedGraphControl_Gyr.GraphPane;
 
-            MyLineCurveGyrX = MyPaneGyr.AddCurve("X", (IPointList)MyListGyrX,
+            MyLineCurveGyrX = MyPaneGyr.AddCurve("X", MyListGyrX,
                                 Color.FromArgb(255, 0, 0), SymbolType.None);
             MyLineCurveGyrX.Line.IsOptimizedDraw = true;
             MyLineCurveGyrX.Symbol.IsVisible = false;
 
-            MyLineCurveGyrY = MyPaneGyr.AddCurve("Y", (IPointList)MyListGyrY,
+            MyLineCurveGyrY = MyPaneGyr.AddCurve("Y", MyListGyrY,
                                 Color.FromArgb(0, 255, 0), SymbolType.None);
             MyLineCurveGyrY.Line.IsOptimizedDraw = true;
             MyLineCurveGyrY.Symbol.IsVisible = false;
 
-            MyLineCurveGyrZ = MyPaneGyr.AddCurve("Z", (IPointList)MyListGyrZ,
+            MyLineCurveGyrZ = MyPaneGyr.AddCurve("Z", MyListGyrZ,
                                 Color.FromArgb(0, 0, 255), SymbolType.None);
             MyLineCurveGyrZ.Line.IsOptimizedDraw = true;
             MyLineCurveGyrZ.Symbol.IsVisible = false;
@@ -159,17 +159,17 @@ namespace EntornoDesarrolloAlgoritmo
         {
             MyPaneMag = zedGraphControl_Mag.GraphPane;
 
-            MyLineCurveMagX = MyPaneMag.AddCurve("X", (IPointList)MyListMagX,
+            MyLineCurveMagX = MyPaneMag.AddCurve("X", MyListMagX,
                                 Color.FromArgb(255, 0, 0), SymbolType.None);
             MyLineCurveMagX.Line.IsOptimizedDraw = true;
             MyLineCurveMagX.Symbol.IsVisible = false;
 
-            MyLineCurveMagY = MyPaneMag.AddCurve("Y", (IPointList)MyListMagY,
+            MyLineCurveMagY = MyPaneMag.AddCurve("Y", MyListMagY,
                                 Color.FromArgb(0, 255, 0), SymbolType.None);
             MyLineCurveMagY.Line.IsOptimizedDraw = true;
             MyLineCurveMagY.Symbol.IsVisible = false;
 
-            MyLineCurveMagZ = MyPaneMag.AddCurve("Z", (IPointList)MyListMagZ,
+            MyLineCurveMagZ = MyPaneMag.AddCurve("Z", MyListMagZ,
                                 Color.FromArgb(0, 0, 255), SymbolType.None);
             MyLineCurveMagZ.Line.IsOptimizedDraw = true;
             MyLineCurveMagZ.Symbol.IsVisible = false;
@@ -228,13 +228,13 @@ namespace EntornoDesarrolloAlgoritmo
             switch (sensores)
             {
                 case 4:
-                    MyLineCurveCuaW4 = MyPaneAcc.AddCurve("qW4", (IPointList)MyListCuaW4,
+                    MyLineCurveCuaW4 = MyPaneAcc.AddCurve("qW4", MyListCuaW4,
                                 Color.FromArgb(128, 64, 64), SymbolType.None);
-                    MyLineCurveCuaX4 = MyPaneAcc.AddCurve("qX4", (IPointList)MyListCuaX4,
+                    MyLineCurveCuaX4 = MyPaneAcc.AddCurve("qX4", MyListCuaX4,
                                 Color.FromArgb(255, 0, 128), SymbolType.None);
-                    MyLineCurveCuaY4 = MyPaneAcc.AddCurve("qY4", (IPointList)MyListCuaY4,
+                    MyLineCurveCuaY4 = MyPaneAcc.AddCurve("qY4", MyListCuaY4,
                                 Color.FromArgb(0, 0, 0), SymbolType.None);
-                    MyLineCurveCuaZ4 = MyPaneAcc.AddCurve("qZ4", (IPointList)MyListCuaZ4,
+                    MyLineCurveCuaZ4 = MyPaneAcc.AddCurve("qZ4", MyListCuaZ4,
                                 Color.FromArgb(128, 128, 128), SymbolType.None);
                     MyLineCurveCuaW4.Line.IsOptimizedDraw = true;
                     MyLineCurveCuaW4.Symbol.IsVisible = false;
@@ -252,13 +252,13 @@ namespace EntornoDesarrolloAlgoritmo
                     goto case 3;
 
                 case 3:
-                    MyLineCurveCuaW3 = MyPaneAcc.AddCurve("qW3", (IPointList)MyListCuaW3,
+                    MyLineCurveCuaW3 = MyPaneAcc.AddCurve("qW3", MyListCuaW3,
                                 Color.FromArgb(255, 0, 255), SymbolType.None);
-                    MyLineCurveCuaX3 = MyPaneAcc.AddCurve("qX3", (IPointList)MyListCuaX3,
+                    MyLineCurveCuaX3 = MyPaneAcc.AddCurve("qX3", MyListCuaX3,
                                 Color.FromArgb(255, 190, 0), SymbolType.None);
-                    MyLineCurveCuaY3 = MyPaneAcc.AddCurve("qY3", (IPointList)MyListCuaY3,
+                    MyLineCurveCuaY3 = MyPaneAcc.AddCurve("qY3", MyListCuaY3,
                                 Color.FromArgb(128, 128, 64), SymbolType.None);
-                    MyLineCurveCuaZ3 = MyPaneAcc.AddCurve("qZ3", (IPointList)MyListCuaZ3,
+                    MyLineCurveCuaZ3 = MyPaneAcc.AddCurve("qZ3", MyListCuaZ3,
                                 Color.FromArgb(64, 128, 128), SymbolType.None);
                     MyLineCurveCuaW3.Line.IsOptimizedDraw = true;
                     MyLineCurveCuaW3.Symbol.IsVisible = false;
@@ -275,13 +275,13 @@ namespace EntornoDesarrolloAlgoritmo
                     goto case 2;
 
                 case 2:
-                    MyLineCurveCuaW2 = MyPaneAcc.AddCurve("qW2", (IPointList)MyListCuaW2,
+                    MyLineCurveCuaW2 = MyPaneAcc.AddCurve("qW2", MyListCuaW2,
                                 Color.FromArgb(255, 128, 128), SymbolType.None);
-                    MyLineCurveCuaX2 = MyPaneAcc.AddCurve("qX2", (IPointList)MyListCuaX2,
+                    MyLineCurveCuaX2 = MyPaneAcc.AddCurve("qX2", MyListCuaX2,
                                 Color.FromArgb(255, 128, 0), SymbolType.None);
-                    MyLineCurveCuaY2 = MyPaneAcc.AddCurve("qY2", (IPointList)MyListCuaY2,
+                    MyLineCurveCuaY2 = MyPaneAcc.AddCurve("qY2", MyListCuaY2,
                                 Color.FromArgb(0, 128, 0), SymbolType.None);
-                    MyLineCurveCuaZ2 = MyPaneAcc.AddCurve("qZ2", (IPointList)MyListCuaZ2,
+                    MyLineCurveCuaZ2 = MyPaneAcc.AddCurve("qZ2", MyListCuaZ2,
                                 Color.FromArgb(128, 0, 64), SymbolType.None);
                     MyLineCurveCuaW2.Line.IsOptimizedDraw = true;
                     MyLineCurveCuaW2.Symbol.IsVisible = false;
@@ -300,13 +300,13 @@ namespace EntornoDesarrolloAlgoritmo
                 // qX1, qY1 and qZ1 use the same red, green and blue as the channel curves. With
                 // the legend hidden, colour is the only cue on the chart.
                 case 1:
-                    MyLineCurveCuaW = MyPaneAcc.AddCurve("qW1", (IPointList)MyListCuaW1,
+                    MyLineCurveCuaW = MyPaneAcc.AddCurve("qW1", MyListCuaW1,
                                 Color.FromArgb(190, 190, 64), SymbolType.None);
-                    MyLineCurveCuaX = MyPaneAcc.AddCurve("qX1", (IPointList)MyListCuaX1,
+                    MyLineCurveCuaX = MyPaneAcc.AddCurve("qX1", MyListCuaX1,
                                 Color.FromArgb(255, 0, 0), SymbolType.None);
-                    MyLineCurveCuaY = MyPaneAcc.AddCurve("qY1", (IPointList)MyListCuaY1,
+                    MyLineCurveCuaY = MyPaneAcc.AddCurve("qY1", MyListCuaY1,
                                 Color.FromArgb(0, 255, 0), SymbolType.None);
-                    MyLineCurveCuaZ = MyPaneAcc.AddCurve("qZ1", (IPointList)MyListCuaZ1,
+                    MyLineCurveCuaZ = MyPaneAcc.AddCurve("qZ1", MyListCuaZ1,
                                 Color.FromArgb(0, 0, 255), SymbolType.None);
                     MyLineCurveCuaW.Line.IsOptimizedDraw = true;
                     MyLineCurveCuaW.Symbol.IsVisible = false;

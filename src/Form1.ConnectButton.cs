@@ -51,8 +51,7 @@ namespace EntornoDesarrolloAlgoritmo
                         // Exactly one trailing character is removed, and only when IsNumeric
                         // rejects it. A name with one extra non-digit character after its number
                         // loses that character, while a name like "COM12" is left intact.
-                        string cadena = ComPort.Remove(ComPort.Length - 1, 1);
-                        ComPort = cadena;
+                        ComPort = ComPort.Remove(ComPort.Length - 1, 1);
                         Connect_Result = Connect();
                     }
                 }
@@ -69,8 +68,7 @@ namespace EntornoDesarrolloAlgoritmo
                     }
                     else
                     {
-                        string cadena2 = ComPort2.Remove(ComPort2.Length - 1, 1);
-                        ComPort2 = cadena2;
+                        ComPort2 = ComPort2.Remove(ComPort2.Length - 1, 1);
                         Connect_Result2 = Connect2();
                     }
 
@@ -88,8 +86,7 @@ namespace EntornoDesarrolloAlgoritmo
                     }
                     else
                     {
-                        string cadena2 = ComPort3.Remove(ComPort3.Length - 1, 1);
-                        ComPort3 = cadena2;
+                        ComPort3 = ComPort3.Remove(ComPort3.Length - 1, 1);
                         Connect_Result3 = Connect3();
                     }
 
@@ -107,8 +104,7 @@ namespace EntornoDesarrolloAlgoritmo
                     }
                     else
                     {
-                        string cadena2 = ComPort4.Remove(ComPort4.Length - 1, 1);
-                        ComPort4 = cadena2;
+                        ComPort4 = ComPort4.Remove(ComPort4.Length - 1, 1);
                         Connect_Result4 = Connect4();
                     }
 

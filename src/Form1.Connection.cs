@@ -26,7 +26,6 @@ namespace EntornoDesarrolloAlgoritmo
         public SerialPort _serialPort3 = new SerialPort();
         public SerialPort _serialPort4 = new SerialPort();
 
-        private byte[] Datos_Buffer = new byte[4096];
         #endregion
 
         #region Datos_Recibidos_Del_IMU
@@ -431,9 +430,8 @@ namespace EntornoDesarrolloAlgoritmo
         /// </summary>
         public string Seriales(SerialPort puerto)
         {
-            String cadena;
             Char[] letras = new Char[20];
-            byte[] config = new Byte[1 * 20];
+            byte[] config = new Byte[20];
 
             config[0] = 118; //ASCII 'v'
             puerto.Write(config, 0, 1);
@@ -446,9 +444,7 @@ namespace EntornoDesarrolloAlgoritmo
                 // The bytes are turned into characters using the port's Encoding.
                 leidos += puerto.Read(letras, leidos, 20 - leidos);
             } while (leidos < 20);
-            cadena = new String(letras);
-
-            return cadena;
+            return new String(letras);
         }
 
         /// <summary>
@@ -497,8 +493,8 @@ namespace EntornoDesarrolloAlgoritmo
                 // into ConnectFailed.
                 _serialPort.Open();
 
-                byte[] resp = new Byte[1 * 1];
-                byte[] cadena = new Byte[1 * 1];
+                byte[] resp = new Byte[1];
+                byte[] cadena = new Byte[1];
 
                 cadena[0] = 99; //ASCII 'c'
 
@@ -574,8 +570,8 @@ namespace EntornoDesarrolloAlgoritmo
                 _serialPort2.Close();
                 _serialPort2.Open();
 
-                byte[] resp = new Byte[1 * 1];
-                byte[] cadena = new Byte[1 * 1];
+                byte[] resp = new Byte[1];
+                byte[] cadena = new Byte[1];
 
                 cadena[0] = 99; //ASCII 'c'
                 _serialPort2.Write(cadena, 0, 1);
@@ -644,8 +640,8 @@ namespace EntornoDesarrolloAlgoritmo
                 }
                 _serialPort3.Close();
                 _serialPort3.Open();
-                byte[] resp = new Byte[1 * 1];
-                byte[] cadena = new Byte[1 * 1];
+                byte[] resp = new Byte[1];
+                byte[] cadena = new Byte[1];
 
                 cadena[0] = 99; //ASCII 'c'
                 _serialPort3.Write(cadena, 0, 1);
@@ -714,8 +710,8 @@ namespace EntornoDesarrolloAlgoritmo
                 }
                 _serialPort4.Close();
                 _serialPort4.Open();
-                byte[] resp = new Byte[1 * 1];
-                byte[] cadena = new Byte[1 * 1];
+                byte[] resp = new Byte[1];
+                byte[] cadena = new Byte[1];
 
                 cadena[0] = 99; //ASCII 'c'
                 _serialPort4.Write(cadena, 0, 1);

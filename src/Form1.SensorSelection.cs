@@ -93,8 +93,7 @@ namespace EntornoDesarrolloAlgoritmo {
 						z = vec[0] * matriz_escalado_final[2] + vec[1] * matriz_escalado_final[5] + vec[2] * matriz_escalado_final[8];
 
 						// Proyectar cada vértice en la dirección actual de la IMU. 
-						Vector3 newVertice = new Vector3(x, y, z);
-						MyVertices1[i] = (object)newVertice;
+						MyVertices1[i] = new Vector3(x, y, z);
 					}
 				}
 			}

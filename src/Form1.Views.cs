@@ -15,9 +15,6 @@ namespace EntornoDesarrolloAlgoritmo
 	/// </summary>
 	public partial class Form1 : System.Windows.Forms.Form
     {
-        #region Attributes
-        private EventHandler t;
-        #endregion
         #region Arbol_events
         /// <summary>
         /// Keeps each parent's check box in step with its children after a click. A parent is

@@ -719,8 +719,7 @@ namespace EntornoDesarrolloAlgoritmo
 			// trailing sign, an exponent, and parentheses for a negative value, so "  -2.5e3 " and
 			// "(3)" both pass. A null or empty string fails. The invariant "NaN" and "Infinity"
 			// symbols parse as well, so those strings count as numeric.
-			bool val = double.TryParse(Convert.ToString(cadena), NumberStyles.Any, NumberFormatInfo.InvariantInfo, out num);
-			return val;
+			return double.TryParse(cadena, NumberStyles.Any, NumberFormatInfo.InvariantInfo, out num);
 		}
 	}
 }
