@@ -701,8 +701,8 @@ namespace EntornoDesarrolloAlgoritmo
 
                 // Decodificación de los datos recibidos por el puerto serie
                 datosFrameAlgoritmo[0] = BitConverter.ToSingle(medidasFrameAlgoritmo, 0);       // Aceleración del eje X
-                // Unlike sensors 2–4, sensor 1 plots each value as it is decoded, at NumFrames
-                // before the frame handler advances it.
+                // Each value is plotted as it is decoded, at NumFrames before the frame handler
+                // advances it.
                 MyListAccX.Add(NumFrames, datosFrameAlgoritmo[0]);                             // Actualizar grafica
 
                 datosFrameAlgoritmo[1] = BitConverter.ToSingle(medidasFrameAlgoritmo, 4);       // Aceleración del eje Y

@@ -173,8 +173,7 @@ using OpenTK;
                 for (int i = 0; i < 8; i++)
                 {
                     pos = (Vector3)MyCaja1[i];
-                    // X and Y are swapped on input, and the Y result is written back to the X slot
-                    // and the X result to the Y slot.
+                    // X and Y are swapped on input and swapped back when the Vector3 is built.
                     vector[0] = pos.Y;
                     vector[1] = pos.X;
                     vector[2] = pos.Z;
@@ -488,7 +487,7 @@ using OpenTK;
 
  		#region Data Frame Capture functions
 
-// ALGORITMO
+// CUATERNIO
 
         /// <summary>
         /// Funcion que activa las captura de datos.
@@ -559,7 +558,7 @@ using OpenTK;
         }
 
 //*******************************************************************************************
-        #region Algoritmo IMU 1
+        #region Cuaternio IMU 1
 
         /// <summary>
         /// IMU Sensor 1: New data receive notification configuraion function and event handler.
@@ -632,8 +631,8 @@ using OpenTK;
         /// </param>
         protected virtual void OnFrameReceivedCuaternioIMU1(EventArgs e)
         {
-            // Handles a quaternion frame from unit 1. This is the only handler that advances the
-            // capture clock.
+            // Handles a quaternion frame from unit 1. Of the quaternion handlers, only this one
+            // advances the capture clock.
             float[] DatosAux = new float[4];
             float[] vector = new float[3];
             double SumaY, SumaX, SumaZ;
@@ -735,7 +734,7 @@ using OpenTK;
         #endregion
 
 //*******************************************************************************************
-        #region Algoritmo IMU 2
+        #region Cuaternio IMU 2
 
         /// <summary>
         /// IMU Sensor 2: New data receive notification configuraion function and event handler.
@@ -873,7 +872,7 @@ using OpenTK;
         #endregion
 
         //***********************************************************************************
-        #region Algoritmo IMU 3
+        #region Cuaternio IMU 3
 
         /// <summary>
         /// IMU Sensor 3: New data receive notification configuraion function and event handler.

@@ -111,13 +111,13 @@ namespace EntornoDesarrolloAlgoritmo
                 }
 
                 // The case is chosen by the highest ticked sensor number. Each case then requires
-                // Connect_Result to Connect_ResultN all to equal 0 before it enables anything.
+                // Connect_Result to Connect_ResultN all to equal ConnectOK before it enables anything.
                 switch (imus)
                 {
                     case 1:
-                        // A result of 0 counts as a successful connection. Any other value counts
-                        // as a failure.
-                        if (Connect_Result == 0)
+                        // ConnectOK counts as a successful connection. Any other value counts as a
+                        // failure.
+                        if (Connect_Result == CONNECT_RESULT.ConnectOK)
                         {
                             // timer_connec is turned off before the modal confirmation box opens,
                             // and only on the success path.
@@ -160,9 +160,9 @@ namespace EntornoDesarrolloAlgoritmo
                     case 2:
                         // Because the checks are nested, only the first failing sensor is
                         // reported, even when several sensors failed.
-                        if (Connect_Result == 0)
+                        if (Connect_Result == CONNECT_RESULT.ConnectOK)
                         {
-                            if (Connect_Result2 == 0)
+                            if (Connect_Result2 == CONNECT_RESULT.ConnectOK)
                             {
                                 timer_connec.Enabled = false;
 
@@ -218,7 +218,7 @@ namespace EntornoDesarrolloAlgoritmo
 
                                 MyLineCurveGyrX2.Symbol.IsVisible = false;
                                 MyLineCurveGyrY2.Symbol.IsVisible = false;
-                                MyLineCurveGyrZ2.Symbol.IsVisible = false; ;
+                                MyLineCurveGyrZ2.Symbol.IsVisible = false;
 
                                 MyLineCurveMagX2.Symbol.IsVisible = false;
                                 MyLineCurveMagY2.Symbol.IsVisible = false;
@@ -250,13 +250,13 @@ namespace EntornoDesarrolloAlgoritmo
                         }
                         break;
                     case 3:
-                        if (Connect_Result == 0)
+                        if (Connect_Result == CONNECT_RESULT.ConnectOK)
                         {
-                            if (Connect_Result2 == 0)
+                            if (Connect_Result2 == CONNECT_RESULT.ConnectOK)
                             {
-                                // All three results must equal 0. Otherwise the message names the
+                                // All three results must equal ConnectOK. Otherwise the message names the
                                 // first sensor, in order 1 to 3, that failed.
-                                if (Connect_Result3 == 0)
+                                if (Connect_Result3 == CONNECT_RESULT.ConnectOK)
                                 {
                                     timer_connec.Enabled = false;
 
@@ -333,7 +333,7 @@ namespace EntornoDesarrolloAlgoritmo
 
                                     MyLineCurveGyrX2.Symbol.IsVisible = false;
                                     MyLineCurveGyrY2.Symbol.IsVisible = false;
-                                    MyLineCurveGyrZ2.Symbol.IsVisible = false; ;
+                                    MyLineCurveGyrZ2.Symbol.IsVisible = false;
 
                                     MyLineCurveMagX2.Symbol.IsVisible = false;
                                     MyLineCurveMagY2.Symbol.IsVisible = false;
@@ -345,7 +345,7 @@ namespace EntornoDesarrolloAlgoritmo
 
                                     MyLineCurveGyrX3.Symbol.IsVisible = false;
                                     MyLineCurveGyrY3.Symbol.IsVisible = false;
-                                    MyLineCurveGyrZ3.Symbol.IsVisible = false; ;
+                                    MyLineCurveGyrZ3.Symbol.IsVisible = false;
 
                                     MyLineCurveMagX3.Symbol.IsVisible = false;
                                     MyLineCurveMagY3.Symbol.IsVisible = false;
@@ -380,15 +380,15 @@ namespace EntornoDesarrolloAlgoritmo
                         }
                         break;
                     case 4:
-                        if (Connect_Result == 0)
+                        if (Connect_Result == CONNECT_RESULT.ConnectOK)
                         {
-                            if (Connect_Result2 == 0)
+                            if (Connect_Result2 == CONNECT_RESULT.ConnectOK)
                             {
-                                if (Connect_Result3 == 0)
+                                if (Connect_Result3 == CONNECT_RESULT.ConnectOK)
                                 {
                                     // This is the deepest check, and it is reached only when
-                                    // sensors 1 to 3 all returned 0.
-                                    if (Connect_Result4 == 0)
+                                    // sensors 1 to 3 all returned ConnectOK.
+                                    if (Connect_Result4 == CONNECT_RESULT.ConnectOK)
                                     {
                                         timer_connec.Enabled = false;
 
@@ -489,7 +489,7 @@ namespace EntornoDesarrolloAlgoritmo
 
                                         MyLineCurveGyrX2.Symbol.IsVisible = false;
                                         MyLineCurveGyrY2.Symbol.IsVisible = false;
-                                        MyLineCurveGyrZ2.Symbol.IsVisible = false; ;
+                                        MyLineCurveGyrZ2.Symbol.IsVisible = false;
 
                                         MyLineCurveMagX2.Symbol.IsVisible = false;
                                         MyLineCurveMagY2.Symbol.IsVisible = false;
@@ -501,7 +501,7 @@ namespace EntornoDesarrolloAlgoritmo
 
                                         MyLineCurveGyrX3.Symbol.IsVisible = false;
                                         MyLineCurveGyrY3.Symbol.IsVisible = false;
-                                        MyLineCurveGyrZ3.Symbol.IsVisible = false; ;
+                                        MyLineCurveGyrZ3.Symbol.IsVisible = false;
 
                                         MyLineCurveMagX3.Symbol.IsVisible = false;
                                         MyLineCurveMagY3.Symbol.IsVisible = false;
@@ -513,14 +513,14 @@ namespace EntornoDesarrolloAlgoritmo
 
                                         MyLineCurveGyrX4.Symbol.IsVisible = false;
                                         MyLineCurveGyrY4.Symbol.IsVisible = false;
-                                        MyLineCurveGyrZ4.Symbol.IsVisible = false; ;
+                                        MyLineCurveGyrZ4.Symbol.IsVisible = false;
 
                                         MyLineCurveMagX4.Symbol.IsVisible = false;
                                         MyLineCurveMagY4.Symbol.IsVisible = false;
                                         MyLineCurveMagZ4.Symbol.IsVisible = false;
 
                                         // All three charts are rescaled and then repainted, so the
-                                        // twelve new curves show up at once.
+                                        // new curves of sensors 2 to 4 show up at once.
                                         zedGraphControl_Acc.AxisChange();
                                         zedGraphControl_Acc.Invalidate();
 

@@ -334,7 +334,7 @@ namespace EntornoDesarrolloAlgoritmo
                     float[] InfoSensors3 = new float[10];
                     float[] InfoSensors4 = new float[10];
 
-                    // Unlike raw export, the header name here is the file name exactly as chosen.
+                    // The header name here is the file name exactly as chosen.
                     System.IO.FileInfo MyFileInfo = new System.IO.FileInfo(saveFileDialog_Save.FileName);
                     MySw.WriteLine("Caltatix S.L - Tech IMU 3D USB");
                     MySw.WriteLine("==========================================================================");
@@ -1005,8 +1005,7 @@ namespace EntornoDesarrolloAlgoritmo
                     MyFs = new System.IO.FileStream(saveFileDialog_Save.FileName, System.IO.FileMode.Create, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite);
                     MySw = new System.IO.StreamWriter(MyFs, System.Text.Encoding.ASCII);
 
-                    // A separate FileInfo gives the second file its own name in its header. No
-                    // ".capd" suffix is added here.
+                    // A separate FileInfo gives the second file its own name in its header.
                     System.IO.FileInfo MyFileInfo2 = new System.IO.FileInfo(saveFileDialog_Save.FileName);
                     MySw.WriteLine("Caltatix S.L - Tech IMU 3D USB");
                     MySw.WriteLine("==========================================================================");

@@ -676,7 +676,7 @@ namespace EntornoDesarrolloAlgoritmo
                 {
                     // Substring(12, 8) needs a serial string at least 20 characters long, or it
                     // throws ArgumentOutOfRangeException.
-                    TechIMU4 = arbolEjes.Nodes.Add("TechIMU4", "Tech IMU 4 - " + serial4.Substring(12, 8).ToString(), "Sensor.png");
+                    TechIMU4 = arbolEjes.Nodes.Add("TechIMU4", "Tech IMU 4 - " + serial4.Substring(12, 8), "Sensor.png");
                     // Tag holds the sensor number as a string, not an int.
                     TechIMU4.Tag = "4";
                     TechIMU4.Checked = true;
@@ -686,7 +686,7 @@ namespace EntornoDesarrolloAlgoritmo
                 }
                 case 3:
                 {
-                    TechIMU3 = arbolEjes.Nodes.Add("TechIMU3", "Tech IMU 3 - " + serial3.Substring(12, 8).ToString(), "Sensor.png");
+                    TechIMU3 = arbolEjes.Nodes.Add("TechIMU3", "Tech IMU 3 - " + serial3.Substring(12, 8), "Sensor.png");
                     TechIMU3.Tag = "3";
                     TechIMU3.Checked = true;
                     TechIMU3.SelectedImageKey = "Sensor.png";
@@ -695,7 +695,7 @@ namespace EntornoDesarrolloAlgoritmo
                 }
                 case 2:
                 {
-                    TechIMU2 = arbolEjes.Nodes.Add("TechIMU2", "Tech IMU 2 - " + serial2.Substring(12, 8).ToString(), "Sensor.png");
+                    TechIMU2 = arbolEjes.Nodes.Add("TechIMU2", "Tech IMU 2 - " + serial2.Substring(12, 8), "Sensor.png");
                     TechIMU2.Tag = "2";
                     TechIMU2.Checked = true;
                     TechIMU2.SelectedImageKey = "Sensor.png";
@@ -704,7 +704,7 @@ namespace EntornoDesarrolloAlgoritmo
                 }
                 case 1:
                 {
-                    TechIMU1 = arbolEjes.Nodes.Add("TechIMU1", "Tech IMU 1 - " + serial1.Substring(12, 8).ToString(), "Sensor.png");
+                    TechIMU1 = arbolEjes.Nodes.Add("TechIMU1", "Tech IMU 1 - " + serial1.Substring(12, 8), "Sensor.png");
                     TechIMU1.Tag = "1";
                     TechIMU1.Checked = true;
                     TechIMU1.SelectedImageKey = "Sensor.png";

@@ -43,7 +43,7 @@ namespace EntornoDesarrolloAlgoritmo
             TechIMU1_GaugeActualizar(option, indicador, sensor, serial);
         }
 
-        // The bool is always true in Form1 and its meaning is unknown: it is accepted and ignored.
+        // Form1 always passes true for the bool; it is ignored.
         public void TechIMU1_GaugeActualizar(int option, bool indicador, int sensor, string serial)
         {
             this.sensor = sensor;

@@ -5,7 +5,7 @@ namespace EntornoDesarrolloAlgoritmo
 {
     /// <summary>
     /// Modeless notice that Form1 shows while it waits for sensor 1's first frame, and closes
-    /// itself once that frame has arrived. It gets no data.
+    /// it once that frame has arrived. It gets no data.
     /// </summary>
     public class ci : Form
     {

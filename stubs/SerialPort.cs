@@ -43,7 +43,8 @@ namespace EntornoDesarrolloAlgoritmo
             remove { lock (sync) { dataReceived -= value; } }
         }
 
-        // Line settings are kept but have no effect on the simulated link.
+        // Line settings are kept but have no effect on the simulated link; ReadTimeout bounds
+        // Read and PortName picks the sensor.
         public int BaudRate { get; set; } = 9600;
         public Parity Parity { get; set; } = Parity.None;
         public int DataBits { get; set; } = 8;
