@@ -1,27 +1,5 @@
 using System;
-using System.IO.Ports; // Puerto serie
-using System.Threading; // Hilos
-
-using System.Timers;
-
-
-
-
-//libreria de graficados con zedgraph
-using ZedGraph;
-
 using System.Windows.Forms;
-using MatrixLibrary;
-using System.IO.Compression;
-
-
-using OpenTK; // register a new namespace
-
-
-using Microsoft.Win32;
-
-
-using Infragistics.Win; // Libreria de programación específica del entorno Windows
 
 namespace EntornoDesarrolloAlgoritmo
 {

@@ -1,10 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.IO.Ports;
-using ZedGraph;
-using OpenTK;
-using OpenTK.Graphics;
-using OpenTK.Graphics.OpenGL;
 using MatrixLibrary;
 
 namespace EntornoDesarrolloAlgoritmo

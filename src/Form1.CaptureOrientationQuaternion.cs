@@ -2,9 +2,6 @@ namespace EntornoDesarrolloAlgoritmo { 	// Enable to use directives and type/mem
 // in a named scope
 using System; 
 using System.Windows.Forms;
-using System.Drawing.Drawing2D;
-using ZedGraph;  // Need to add DLL reference on your project.
-using Infragistics.Win;
 using System.IO.Ports;
 using OpenTK;
 

@@ -1,13 +1,7 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using ZedGraph;
-using System.Drawing.Drawing2D;
 using System.IO.Ports;
-using System.Threading;
-using System.Media;
-using INFRA = Infragistics.Win;
-using Microsoft.Win32; 
 
 namespace EntornoDesarrolloAlgoritmo
 {

@@ -1,10 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
-using OpenTK;
-using OpenTK.Graphics.OpenGL;
 using ZedGraph;
-using OpenTK.Graphics;
-using System.IO.Ports;
 
 namespace EntornoDesarrolloAlgoritmo
 {

@@ -1,15 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using System.IO.Ports;
 
-using MatrixLibrary;
 using ZedGraph;
-
-using OpenTK;
-using OpenTK.Graphics;
-using OpenTK.Graphics.OpenGL;
 
 namespace EntornoDesarrolloAlgoritmo
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using System.Threading;
 using System.IO.Ports;
 using ZedGraph;
-using Infragistics.Win;
 using OpenTK;
 using System.Linq;
 using MatrixLibrary;

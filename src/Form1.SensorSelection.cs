@@ -1,14 +1,7 @@
 #region Using Directives
 using System;
 using System.Windows.Forms;
-using Microsoft.Win32;
-using System.IO.Ports;
-using ZedGraph;
 using OpenTK;
-using OpenTK.Graphics;
-using OpenTK.Graphics.OpenGL;
-using System.Media;
-using System.Security;
 #endregion
 
 namespace EntornoDesarrolloAlgoritmo {

@@ -1,17 +1,6 @@
 using System;
 using System.Windows.Forms;
 
-using ZedGraph;
-
-using Infragistics.Win;
-using System.IO.Ports;
-
-using OpenTK.Graphics.OpenGL;
-
-using MatrixLibrary;
-
-using EntornoDesarrolloAlgoritmo;
-
 namespace EntornoDesarrolloAlgoritmo
     {
         public partial class Form1 : Form 

@@ -1,13 +1,7 @@
 namespace EntornoDesarrolloAlgoritmo
 {
-    using Infragistics.Win;
     using System;
-    using System.Drawing.Printing;
-    using System.IO.Ports;
-    using System.Resources;
-    using System.Runtime.CompilerServices;
     using System.Windows.Forms;
-    using ZedGraph;
 
     public partial class Form1 : Form
     {

@@ -1,11 +1,7 @@
 using System;
-using System.IO.Ports;
 using System.Drawing;
-using System.Collections;
 using System.Windows.Forms;
 using System.IO;
-using System.Data;
-
 
 namespace EntornoDesarrolloAlgoritmo
 {

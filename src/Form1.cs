@@ -1,5 +1,4 @@
 using System;
-using Microsoft.Win32;
 using System.Runtime.CompilerServices;
 using System.IO;
 using System.Collections;
@@ -7,9 +6,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Globalization;
 using ZedGraph;
-using OpenTK;
-using OpenTK.Graphics;
-using OpenTK.Graphics.OpenGL;
 using Infragistics.Win.Misc;
 using Label = System.Windows.Forms.Label;
 
