@@ -9,8 +9,8 @@ namespace EntornoDesarrolloAlgoritmo
         /// <summary>
         /// Rebuilds the signal tree for the first imus units. Below 4, option selects the sensor
         /// layout (one group per sensor with X/Y/Z children); 4 and above selects the quaternion
-        /// layout (qW/qX/qY/qZ directly under each unit). Every tick below a unit node is copied from
-        /// the matching curve's IsVisible.
+        /// layout (qW/qX/qY/qZ directly under each unit). Every tick below a unit node is copied
+        /// from the matching curve's IsVisible.
         /// </summary>
         private void ArbolModo()
         {

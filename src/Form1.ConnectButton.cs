@@ -104,7 +104,8 @@ namespace EntornoDesarrolloAlgoritmo
                 }
 
                 // The case is chosen by the highest ticked sensor number. Each case then requires
-                // Connect_Result to Connect_ResultN all to equal ConnectOK before it enables anything.
+                // Connect_Result to Connect_ResultN all to equal ConnectOK before it enables
+                // anything.
                 switch (imus)
                 {
                     case 1:
@@ -247,8 +248,8 @@ namespace EntornoDesarrolloAlgoritmo
                         {
                             if (Connect_Result2 == CONNECT_RESULT.ConnectOK)
                             {
-                                // All three results must equal ConnectOK. Otherwise the message names the
-                                // first sensor, in order 1 to 3, that failed.
+                                // All three results must equal ConnectOK. Otherwise the message
+                                // names the first sensor, in order 1 to 3, that failed.
                                 if (Connect_Result3 == CONNECT_RESULT.ConnectOK)
                                 {
                                     timer_connec.Enabled = false;

@@ -470,7 +470,8 @@ namespace EntornoDesarrolloAlgoritmo
                 double rate = 0.5 + 0.3 * 0.7 * Math.Cos(0.7 * t);
                 double s = Math.Sin(angle / 2);
                 double x = Axis[0] * s, y = Axis[1] * s, z = Axis[2] * s, w = Math.Cos(angle / 2);
-                // The same quaternion-to-matrix formula as Form1 uses for its cube (Form1.CaptureOrientationQuaternion.cs).
+                // The same quaternion-to-matrix formula as Form1 uses for its cube
+                // (Form1.CaptureOrientationQuaternion.cs).
                 double[] r =
                 {
                     x * x - y * y - z * z + w * w, 2 * (x * y + z * w), 2 * (x * z - y * w),
